@@ -1,0 +1,9 @@
+using TrueClarity.Extensibility.ComponentModel.Contracts;
+
+namespace Spitfire.Components.AppointmentImport
+{
+    public interface IAppointmentImportSettingsComponent : IComponentConfigurationConsumer
+    {
+        Spitfire.Domain.AppointmentImportSettings Get();
+    }
+}

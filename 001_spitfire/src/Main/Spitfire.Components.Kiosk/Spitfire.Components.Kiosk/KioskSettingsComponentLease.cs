@@ -1,0 +1,8 @@
+namespace Spitfire.Components.Kiosk
+{
+    using TrueClarity.Extensibility.ComponentModel;
+
+    public class KioskSettingsComponentLease : ComponentLocatorLease.Default<IKioskSettingsComponent>
+    {
+    }
+}

@@ -1,0 +1,15 @@
+namespace Spitfire.Domain
+{
+    public class EthnicityExportSettings
+    {
+        public string DestinationPath { get; set; }
+
+        public string FileNameFormat { get; set; }
+
+        public string TimeOfDay { get; set; }
+
+        public bool Enabled { get; set; }
+
+        public string LogFilePath { get; set; }
+    }
+}

@@ -1,0 +1,39 @@
+namespace Spitfire.Services.Data
+{
+    public class AppointmentImportColumnsSTGCERNER
+    {
+        public int PatientId = 0;
+
+        public int Title = 1;
+
+        public int Forename = 2;
+
+        public int Surname = 3;
+
+        public int DateOfBirth = 4;
+
+        public int Sex = 5;
+
+        public int HomeTelephone = 6;
+
+        public int MobilePhone = 7;
+
+        public int EthnicGroup = 8;
+
+        public int PostCode = 13;
+
+        public int AppointmentDateTime = 14;
+
+        public int ClinicCode = 15;
+
+        public int Barcode = 0;
+
+        public int PatientAddress1 = 9;
+
+        public int PatientAddress2 = 10;
+
+        public int PatientAddress3 = 11;
+
+        public int PatientAddress4 = 12;
+    }
+}

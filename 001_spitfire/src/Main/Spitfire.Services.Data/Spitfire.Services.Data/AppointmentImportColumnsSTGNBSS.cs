@@ -1,0 +1,41 @@
+namespace Spitfire.Services.Data
+{
+    public class AppointmentImportColumnsSTGNBSS 
+    {
+        public int PatientId = 0;
+
+        public int Title = 1;
+
+        public int Forename = 2;
+
+        public int Surname = 3;
+
+        public int DateOfBirth = 4;
+
+        public int Sex = 5;
+
+        public int HomeTelephone = 6;
+
+        public int MobilePhone = 7;
+
+        public int EthnicGroup = 8;
+
+        public int PostCode = 14;
+
+        public int AppointmentDate = 15;
+
+        public int AppointmentTime = 16;
+
+        public int ClinicCode = 17;
+
+        public int Barcode = 0;
+
+        public int PatientAddress1 = 10;
+
+        public int PatientAddress2 = 11;
+
+        public int PatientAddress3 = 12;
+
+        public int PatientAddress4 = 13;
+    }
+}

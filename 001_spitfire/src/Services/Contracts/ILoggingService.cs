@@ -1,0 +1,9 @@
+using Spitfire.Services.Data;
+
+namespace Spitfire.Services.Contracts
+{
+    public interface ILoggingService
+    {
+        int AddLoggingData(LoggingData data);
+    }
+}

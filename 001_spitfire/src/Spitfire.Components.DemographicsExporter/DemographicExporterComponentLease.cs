@@ -1,0 +1,9 @@
+using TrueClarity.Extensibility.ComponentModel;
+using TrueClarity.Extensibility.ComponentModel.ComponentLocatorLease;
+
+namespace Spitfire.Components.DemographicsExporter
+{
+	public class DemographicExporterComponentLease : Default<IDemographicExporterComponent>
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using TrueClarity.Extensibility.ComponentModel;
+
+namespace Spitfire.Components.AdditionalQuestionsExporter
+{
+    public class AdditionalQuestionsExporterComponentLease : ComponentLocatorLease.Default<IAdditionalQuestionsExporterComponent>
+    {
+
+    }
+}

@@ -1,0 +1,11 @@
+namespace Spitfire.Domain
+{
+    public class ArrivalExportSettings
+    {
+        public string DestinationPath { get; set; }
+        public string FileNameFormat { get; set; }
+        public int Interval { get; set; }
+        public bool Enabled { get; set; }
+        public string LogFilePath { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Spitfire.Domain
+{
+    public class DemographicsSettings
+    {
+        public DemographicSetting[] Demographics { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Spitfire.Domain
+{
+    public class SelectCountryEventArgs : EventArgs
+    {
+        public int CountryId { get; set; }
+    }
+}

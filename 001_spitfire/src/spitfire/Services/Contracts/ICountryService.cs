@@ -1,0 +1,7 @@
+namespace Spitfire.Services.Contracts
+{
+    public interface ICountryService
+    {
+        Data.CountryData GetDefaultCountry();
+    }
+}

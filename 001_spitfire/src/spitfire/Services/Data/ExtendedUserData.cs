@@ -1,0 +1,9 @@
+namespace Spitfire.Services.Data
+{
+    public class ExtendedUserData : UserData
+    {
+        public ExtendedUserData() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Spitfire.Domain
+{
+	public class CurrentCountry
+	{
+		public Country Country { get; set; }
+	}
+}
