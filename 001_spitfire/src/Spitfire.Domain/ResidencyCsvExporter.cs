@@ -8,8 +8,6 @@ using TrueClarity.Extensibility.ComponentModel;
 using System.Linq;
 using Spitfire.Services.Contracts;
 using Spitfire.Services.Data;
-using Spitfire.Services.Reporting;
-using Spitfire.Common;
 
 namespace Spitfire.Domain
 {

@@ -75,9 +75,9 @@ namespace Spitfire.Web.UI
 			yield return descriptor;
 		}
 
-		public IEnumerable<ScriptReference> GetScriptReferences()
+		public IEnumerable<System.Web.UI.ScriptReference> GetScriptReferences()
 		{
-			yield return new ScriptReference
+			yield return new System.Web.UI.ScriptReference
 			{
 				Name = ScriptName,
 				Assembly = typeof(ImageSwappingButton).Assembly.FullName

@@ -4,7 +4,7 @@ namespace Spitfire.Sql
 {
     public static class SqlGuard
     {
-        public static string GetSafeString(object value)
+        public static string GetSafeString(this object value)
         {
             return GetSafeValue<string>(value, "");
         }
@@ -16,7 +16,7 @@ namespace Spitfire.Sql
             }
             return (T) value;
         }
-        public static DateTime GetUtcDateTime(object value, DateTime defaultValue)
+        public static DateTime GetUtcDateTime(this object value, DateTime defaultValue)
         {
             DateTime dateTime = GetSafeValue<DateTime>(value, defaultValue);
             DateTime utcDateTime = new DateTime(dateTime.Ticks, DateTimeKind.Utc);

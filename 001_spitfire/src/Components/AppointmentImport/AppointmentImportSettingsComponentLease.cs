@@ -2,7 +2,7 @@ using TrueClarity.Extensibility.ComponentModel;
 
 namespace Spitfire.Components.AppointmentImport
 {
-    public class AppointmentImportSettingsComponentLease : ComponentLocatorLease.Default<IAppointmentImportSettingsComponent>
+    public class AppointmentImportSettingsComponentLease : TrueClarity.Extensibility.ComponentModel.ComponentLocatorLease.Default<IAppointmentImportSettingsComponent>
     {
     }
 }

@@ -1,7 +1,6 @@
 using Spitfire.Configuration.AdditionalQuestionsExporter;
 using Spitfire.Domain;
 using TrueClarity.Data.Common;
-using TrueClarity.Data.Components;
 using TrueClarity.Extensibility.ComponentModel.Contracts;
 
 

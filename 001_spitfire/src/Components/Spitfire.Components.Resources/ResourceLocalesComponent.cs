@@ -3,7 +3,6 @@ using System.Linq;
 using Spitfire.Configuration.Resources;
 using Spitfire.Domain;
 using TrueClarity.Data.Common;
-using TrueClarity.Data.Components;
 using TrueClarity.Extensibility.ComponentModel.Contracts;
 
 namespace Spitfire.Components.Resources

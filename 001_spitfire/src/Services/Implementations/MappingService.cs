@@ -4,8 +4,6 @@ using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
 
-using Spitfire.Component.Checkin;
-using Spitfire.Component;
 using Spitfire.Domain;
 using Spitfire.Extensions;
 using Spitfire.Services.Contracts;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TrueClarity.Extensibility.Web;
+using Spitfire.Web.UI.Dependency;
 using System.Web.UI.HtmlControls;
 using System.Web.UI;
 using System.Web.UI.WebControls;

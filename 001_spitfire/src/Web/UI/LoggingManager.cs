@@ -6,7 +6,6 @@ using Spitfire.Domain;
 using Spitfire.Services.Data;
 using Spitfire.Services.Contracts;
 
-using TrueClarity.Soa;
 using Spitfire.Web.UI.Dependency;
 using Spitfire.Web.Controllers;
 using TrueClarity.Extensibility.ComponentModel;

@@ -2,7 +2,7 @@ namespace Spitfire.Components.Kiosk
 {
     using TrueClarity.Extensibility.ComponentModel;
 
-    public class KioskSettingsComponentLease : ComponentLocatorLease.Default<IKioskSettingsComponent>
+    public class KioskSettingsComponentLease : TrueClarity.Extensibility.ComponentModel.ComponentLocatorLease.Default<IKioskSettingsComponent>
     {
     }
 }

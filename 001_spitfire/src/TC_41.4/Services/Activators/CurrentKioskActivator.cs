@@ -4,14 +4,11 @@ namespace Spitfire.Activators
 
     using System;
     using System.Net;
-    using Spitfire.Components.ClientSession;
     using Spitfire.Domain;
     using Spitfire.Services;
 
     using TrueClarity.Extensibility.ComponentModel.Contracts;
     using TrueClarity.Extensibility.Data.Contracts;
-    using TrueClarity.Extensibility.Data.Internal;
-    using TrueClarity.Extensibility.Web;
 
     #endregion
     /// <summary>

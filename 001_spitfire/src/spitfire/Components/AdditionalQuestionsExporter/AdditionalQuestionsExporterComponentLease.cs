@@ -2,7 +2,7 @@ using TrueClarity.Extensibility.ComponentModel;
 
 namespace Spitfire.Components.AdditionalQuestionsExporter
 {
-    public class AdditionalQuestionsExporterComponentLease : ComponentLocatorLease.Default<IAdditionalQuestionsExporterComponent>
+    public class AdditionalQuestionsExporterComponentLease : TrueClarity.Extensibility.ComponentModel.ComponentLocatorLease.Default<IAdditionalQuestionsExporterComponent>
     {
 
     }

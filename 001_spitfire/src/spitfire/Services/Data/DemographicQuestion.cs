@@ -56,7 +56,7 @@ namespace Spitfire.Services.Data
             set { _bpoutpatcolumnName = value; }
         }
 
-        private DemographicQuestionAnswer _answer = null;
+        private DemographicQuestionAnswer _answer = DemographicQuestionAnswer.Unanswered;
         public DemographicQuestionAnswer Answer
         {
             get { return _answer; }

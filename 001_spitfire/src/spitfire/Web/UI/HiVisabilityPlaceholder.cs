@@ -8,8 +8,6 @@ namespace Spitfire.Web.UI
 
     using TrueClarity.Extensibility.ComponentModel;
     using TrueClarity.Extensibility.Data;
-    using TrueClarity.Extensibility.UI;
-    using TrueClarity.Extensibility.Web.UI;
 
     public class HiVisabilityPlaceholder : DependencyControl
     {

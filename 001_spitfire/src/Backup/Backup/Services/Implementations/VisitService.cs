@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Reader.Parser;
 using System.Collections;
 using System.Globalization;
 using Spitfire.Sql;

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Text;
 
-using Reader.Parser;
 using System.Web;
 using Spitfire.Sql;
 using Spitfire.Services.Contracts;

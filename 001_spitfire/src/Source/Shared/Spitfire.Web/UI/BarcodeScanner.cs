@@ -292,10 +292,10 @@ namespace Spitfire.Web.UI
         /// <returns>
         /// A collection of <see cref="ScriptReference"/> objects.
         /// </returns>
-        IEnumerable<ScriptReference> IScriptControl.GetScriptReferences()
+        IEnumerable<System.Web.UI.ScriptReference> IScriptControl.GetScriptReferences()
         {
             string assemblyName = Assembly.GetAssembly(typeof(BarcodeScanner)).FullName;
-            ScriptReference script = new ScriptReference(ScriptName, assemblyName);
+            System.Web.UI.ScriptReference script = new System.Web.UI.ScriptReference(ScriptName, assemblyName);
 
             yield return script;
         }

@@ -1,7 +1,6 @@
 using System;
 
 using TrueClarity.Data.Common;
-using TrueClarity.Web.UI.Utilities;
 
 using Spitfire.Services.Assemblers;
 

@@ -1,5 +1,4 @@
 using TrueClarity.Data.Common;
-using TrueClarity.Web.UI.Utilities;
 
 using Spitfire.Services.Assemblers;
 

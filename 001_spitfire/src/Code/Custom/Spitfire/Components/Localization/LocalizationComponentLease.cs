@@ -6,7 +6,7 @@ namespace Spitfire.Components.Localization
     /// <summary>
     /// Provides a <see cref="ILocalizationComponent"/> object that is managed by a component locator lease.
     /// </summary>
-    public class LocalizationComponentLease : ComponentLocatorLease.Default<ILocalizationComponent>
+    public class LocalizationComponentLease : TrueClarity.Extensibility.ComponentModel.ComponentLocatorLease.Default<ILocalizationComponent>
     {
         /// <summary>
         /// Notifies the implementer that the component is ready for consumption.

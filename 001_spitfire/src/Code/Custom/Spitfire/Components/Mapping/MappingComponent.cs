@@ -15,6 +15,12 @@ namespace Spitfire.Components.Mapping
         private IEnumerable<MappingStrategyData> _mappings;
         private IDependencyInjector _injector;
 
+        public void SetComponentLocator(IComponentLocator locator)
+        {
+            _injector = locator.Get<IDependencyInjector>();
+            _mappings = locator.Get<IServiceLocator>().Get<IMappingStrategyService>().GetMappingStrategies();
+        }
+
         public T GetInternalRepresentation<T>(string columnName, T value)
         {
             var strategyData = _mappings.Where(m => m.ColumnName.Equals(columnName, StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();

@@ -1,3 +1,4 @@
+using System;
 using System.Web;
 using Spitfire.Domain.Mappings.Contracts;
 using Spitfire.Services.Data;
@@ -17,6 +18,11 @@ namespace Spitfire.Domain.Mappings
         public T GetExternalRepresentation<T>(T internalRepresentation)
         {
             return internalRepresentation;
+        }
+
+        public string GetResourceKey<T>(T internalValue)
+        {
+            throw new NotImplementedException();
         }
 
         /// <summary>

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Collections;
 using System.Web.Caching;
-using TrueClarity.Extensibility.Configuration.Contracts;
 
 
 namespace Spitfire.Web

@@ -1,6 +1,5 @@
 using System;
 using Spitfire.Extensions;
-using TrueClarity.Extensibility.Resources;
 
 namespace Spitfire.Services.Data
 {
