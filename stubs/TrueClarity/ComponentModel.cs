@@ -5,6 +5,8 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 using TrueClarity.Extensibility.ComponentModel.Contracts;
 using TrueClarity.Extensibility.Data.Contracts;
 
@@ -165,7 +167,7 @@ namespace TrueClarity.Extensibility.ComponentModel
                 var consumer = factory as IComponentConfigurationConsumer;
                 if (consumer != null)
                     consumer.SetConfiguration(new ComponentConfiguration());
-                component = typeof(IComponentFactory<>).MakeGenericType(type).GetMethod("Create").Invoke(factory, null);
+                component = Invoke(typeof(IComponentFactory<>).MakeGenericType(type).GetMethod("Create"), factory);
                 var locatorConsumer = component as IComponentLocatorConsumer;
                 if (locatorConsumer != null)
                     locatorConsumer.SetComponentLocator(this);
@@ -175,6 +177,20 @@ namespace TrueClarity.Extensibility.ComponentModel
             if (_leases.TryGetValue(type, out leaseType))
                 ((ComponentLocatorLease.ILeaseReady)Activator.CreateInstance(leaseType)).NotifyReady();
             return component;
+        }
+
+        /// <summary>Invokes a method found by reflection, throwing what the method throws.</summary>
+        internal static object Invoke(MethodInfo method, object target)
+        {
+            try
+            {
+                return method.Invoke(target, null);
+            }
+            catch (TargetInvocationException e)
+            {
+                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
+            }
         }
 
         internal object GetService(Type type)

@@ -139,7 +139,7 @@ namespace TrueClarity.Extensibility.ComponentModel
             lock (activator)
             {
                 _injector.Decorate(activator, activator.GetType());
-                return typeof(IStorageActivator).GetMethod("Get").MakeGenericMethod(type).Invoke(activator, null);
+                return Locator.Invoke(typeof(IStorageActivator).GetMethod("Get").MakeGenericMethod(type), activator);
             }
         }
 
