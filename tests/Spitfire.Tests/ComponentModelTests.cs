@@ -20,7 +20,7 @@ namespace Spitfire.Tests
 
             var settings = ComponentLocator.Get<IStorage>().Get<KioskSettings>();
 
-            Assert.Equal("AREA1", settings.Area);
+            Assert.Equal("A1", settings.Area);
             Assert.True(settings.ImpersonateArea);
         }
 

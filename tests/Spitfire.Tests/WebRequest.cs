@@ -16,6 +16,8 @@ namespace Spitfire.Tests
 
         public static HttpContext Begin(string userAgent = null)
         {
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
             var context = new HttpContext(new WorkerRequest(userAgent));
             SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer(
                 "test", new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true,
@@ -31,6 +33,11 @@ namespace Spitfire.Tests
             public WorkerRequest(string userAgent) : base("/", AppDomain.CurrentDomain.BaseDirectory, "default.aspx", "", new StringWriter())
             {
                 _userAgent = userAgent;
+            }
+
+            public override string MapPath(string virtualPath)
+            {
+                return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, virtualPath.TrimStart('/'));
             }
 
             public override string GetKnownRequestHeader(int index)
