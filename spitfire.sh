@@ -59,6 +59,6 @@ case "${1:-}" in
   test)
     trap stop EXIT
     start
-    dotnet test Spitfire.slnx --no-build -nologo ;;
+    MONO_IOMAP=all dotnet test Spitfire.slnx --no-build -nologo ;;
   *) echo "usage: $0 start|test"; exit 2 ;;
 esac

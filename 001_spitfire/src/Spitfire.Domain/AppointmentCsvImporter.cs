@@ -34,7 +34,7 @@ namespace Spitfire.Domain
                         logWriter.WriteEntry(string.Format("Start processing file {0}", csvFile.Name));
                         bool success = ProcessFile(csvFile, settings.SourceType);
                         logWriter.WriteEntry(string.Format("End processing file  {0}", csvFile.Name));
-                        string outputPath = string.Format("{0}\\{1}", settings.DestinationPath.TrimEnd("\\".ToCharArray()),(success ? "success" : "failed"));
+                        string outputPath = Path.Combine(settings.DestinationPath.TrimEnd("\\".ToCharArray()),(success ? "success" : "failed"));
                         var outputDirectory = new DirectoryInfo(outputPath);
                         outputDirectory.CreateDirectoriesIfRequired();
                         csvFile.CopyTo(string.Format("{0}\\[{1}]{2}", outputPath, DateTime.Now.ToString("yyyyMMddhhmmss"), csvFile.Name), true);

@@ -33,7 +33,7 @@ namespace Spitfire.Services.Implementations
             procedure["GPForename1"] = extendedAppointmentData.GpForename1;
 
             procedure["GPForename2"] = extendedAppointmentData.GpForename2;
-            procedure["GPPrefix"] = extendedAppointmentData.GpSurname;
+            procedure["GPPrefix"] = extendedAppointmentData.GpPrefix;
             procedure["GPSuffix"] = extendedAppointmentData.GpSuffix;
             procedure["FullGPCode"] = extendedAppointmentData.GpCode;
             procedure["EthnicGroup"] = extendedAppointmentData.EthnicGroup;

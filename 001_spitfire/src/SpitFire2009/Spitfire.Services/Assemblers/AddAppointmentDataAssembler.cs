@@ -114,8 +114,8 @@ namespace Spitfire.Services.Assemblers
                 addAppointment.LocationCode = DataGuard.GetSafeValue<string>(row[Col.LocationCode], "");
                 addAppointment.AreaCode = DataGuard.GetSafeValue<string>(row[Col.AreaCode], "");
                 addAppointment.Mobile2Work = DataGuard.GetSafeValue<string>(row[Col.Mobile2], "");
-                addAppointment.DatePosted = (DateTime)SqlDateTime.Null;
-                addAppointment.ManualTime = (DateTime)SqlDateTime.Null;
+                addAppointment.DatePosted = SqlDateTime.MinValue.Value;
+                addAppointment.ManualTime = SqlDateTime.MinValue.Value;
                 addAppointment.LastRTTStatus = DataGuard.GetSafeValue<string>(row[Col.LastRttStatus], "");
                 addAppointment.ReferralRefNo = DataGuard.GetSafeValue<string>(row[Col.ReferralRefNo], "");
                 addAppointment.PatientPathwayID = DataGuard.GetSafeValue<string>(row[Col.PatientPathwayId], "");
@@ -194,8 +194,8 @@ namespace Spitfire.Services.Assemblers
                 addAppointment.LocationCode = DataGuard.GetSafeValue<string>(row[Col.LocationCode], "");
                 addAppointment.AreaCode = DataGuard.GetSafeValue<string>(row[Col.AreaCode], "");
                 addAppointment.Mobile2Work = DataGuard.GetSafeValue<string>(row[Col.Mobile2], "");
-                addAppointment.DatePosted = (DateTime)SqlDateTime.Null;
-                addAppointment.ManualTime = (DateTime)SqlDateTime.Null;
+                addAppointment.DatePosted = SqlDateTime.MinValue.Value;
+                addAppointment.ManualTime = SqlDateTime.MinValue.Value;
                 addAppointment.LastRTTStatus = DataGuard.GetSafeValue<string>(row[Col.LastRttStatus], "");
                 addAppointment.ReferralRefNo = DataGuard.GetSafeValue<string>(row[Col.ReferralRefNo], "");
                 addAppointment.PatientPathwayID = DataGuard.GetSafeValue<string>(row[Col.PatientPathwayId], "");
@@ -245,8 +245,8 @@ namespace Spitfire.Services.Assemblers
                 addAppointment.TelephoneNumber = FormatNumber(telNo);
                 addAppointment.MobileNumber = IsMobile(telNo) && !IsMobile(mobNo) ? FormatNumber(telNo) : IsMobile(mobNo) ? mobNo : string.Empty;
 
-                addAppointment.DatePosted = (DateTime)SqlDateTime.Null;
-                addAppointment.ManualTime = (DateTime)SqlDateTime.Null;
+                addAppointment.DatePosted = SqlDateTime.MinValue.Value;
+                addAppointment.ManualTime = SqlDateTime.MinValue.Value;
 
                 addAppointment.Postcode = DataGuard.GetSafeValue<string>(row[Col.PostCode], "");
                 addAppointment.Postcode = addAppointment.Postcode.Replace(" ", string.Empty);
@@ -301,8 +301,8 @@ namespace Spitfire.Services.Assemblers
                 addAppointment.TelephoneNumber = FormatNumber(telNo);
                 addAppointment.MobileNumber = IsMobile(telNo) && !IsMobile(mobNo) ? FormatNumber(telNo) : IsMobile(mobNo) ? mobNo : string.Empty;
 
-                addAppointment.DatePosted = (DateTime)SqlDateTime.Null;
-                addAppointment.ManualTime = (DateTime)SqlDateTime.Null;
+                addAppointment.DatePosted = SqlDateTime.MinValue.Value;
+                addAppointment.ManualTime = SqlDateTime.MinValue.Value;
 
                 addAppointment.Postcode = DataGuard.GetSafeValue<string>(row[Col.PostCode], "");
                 addAppointment.Postcode = addAppointment.Postcode.Replace(" ", string.Empty);
@@ -355,8 +355,8 @@ namespace Spitfire.Services.Assemblers
                 addAppointment.TelephoneNumber = FormatNumber(telNo);
                 addAppointment.MobileNumber = IsMobile(telNo) && !IsMobile(mobNo) ? FormatNumber(telNo) : IsMobile(mobNo) ? mobNo : string.Empty;
 
-                addAppointment.DatePosted = (DateTime)SqlDateTime.Null;
-                addAppointment.ManualTime = (DateTime)SqlDateTime.Null;
+                addAppointment.DatePosted = SqlDateTime.MinValue.Value;
+                addAppointment.ManualTime = SqlDateTime.MinValue.Value;
 
                 addAppointment.Postcode = DataGuard.GetSafeValue<string>(row[Col.PostCode], "");
                 addAppointment.Postcode = addAppointment.Postcode.Replace(" ", string.Empty);

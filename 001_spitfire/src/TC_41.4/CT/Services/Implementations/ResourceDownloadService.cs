@@ -184,7 +184,7 @@ namespace Spitfire.Services.Implementations
 
         private bool CreateTempFolder()
         {
-            var generatedFolderName = "{0}\\{1}{2}";
+            var generatedFolderName = Path.Combine("{0}", "{1}{2}");
             var trimmedRootFolderPath = RootFolderPath.Trim(new[] {'\\'});
             var generatedFolderNameWithoutNumber = string.Format(generatedFolderName, trimmedRootFolderPath, _filePrefix, DateTime.Now.ToString(_dateFormat));
 
