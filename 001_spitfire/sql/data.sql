@@ -152,3 +152,14 @@ REPLACE INTO Resources (ResourceKey, ResourceValue, Country, Language) VALUES
   ('additionalquestion_interpreter', 'Oes angen cyfieithydd arnoch ar gyfer eich apwyntiad?', 1, 2),
   ('answer_yes', 'Ie', 1, 2),
   ('answer_no', 'Na', 1, 2);
+
+-- Texts of the kiosk example page (001_spitfire/Example/Default.aspx).
+REPLACE INTO Resources (ResourceKey, ResourceValue, Country, Language) VALUES
+  ('kiosk_english', 'English', 1, 1), ('kiosk_welsh', 'Cymraeg', 1, 1),
+  ('kiosk_loading', 'Loading...', 1, 1), ('kiosk_loading', 'Yn llwytho...', 1, 2),
+  ('kiosk_scanletter', 'Please scan the barcode on your appointment letter.', 1, 1),
+  ('kiosk_scanletter', 'Sganiwch y cod bar ar eich llythyr apwyntiad, os gwelwch yn dda.', 1, 2),
+  ('kiosk_checkingin', 'Checking you in...', 1, 1), ('kiosk_checkingin', 'Yn eich cofrestru...', 1, 2),
+  ('kiosk_checkedin', 'You are checked in, {0}.', 1, 1), ('kiosk_checkedin', 'Rydych wedi cofrestru, {0}.', 1, 2),
+  ('kiosk_notfound', 'We could not find your appointment. Please go to the reception desk.', 1, 1),
+  ('kiosk_notfound', 'Ni allwn ddod o hyd i''ch apwyntiad. Ewch i''r dderbynfa, os gwelwch yn dda.', 1, 2);
