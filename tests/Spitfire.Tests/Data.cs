@@ -27,11 +27,11 @@ namespace Spitfire.Tests
             }
         }
 
-        /// <summary>An appointment of a new patient, due in an hour at CLINIC1; returns the patient's PAS id.</summary>
+        /// <summary>An appointment of a new patient due in ten minutes at CLINIC1, soon out of the visit import's window (which takes the first 50); returns the PAS id.</summary>
         public static string AddDueAppointment(string dob = "19800315", string sex = "F", string postcode = "BS1 4DJ")
         {
             var patientId = "P" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            var due = DateTime.Now.AddHours(1);
+            var due = DateTime.Now.AddMinutes(10);
             Scalar("INSERT INTO BpOutPat (PatientID, AppointmentID, Title, fname1, sname, dob, Sex, pcode, Address1, AppDate, AppDateTime, Apptime, Clinic, AreaCode, DteUpd) " +
                    "VALUES (@p0, @p1, 'Mrs', 'Ann', 'Smith', @p2, @p3, @p4, '1 High Street', @p5, @p6, @p7, 'CLINIC1', 'A1', NOW())",
                    patientId, "A" + patientId, dob, sex, postcode, due.Date, due, due.ToString("HH:mm"));

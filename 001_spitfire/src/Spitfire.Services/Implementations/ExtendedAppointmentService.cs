@@ -17,7 +17,7 @@ namespace Spitfire.Services.Implementations
         /// Specified number of hours ahead that you would like to return information for.
         /// </param>
         /// <returns>
-        /// A collection of appointments all starting after DateTime.Now, or null if there are none.
+        /// A collection of appointments all starting after DateTime.Now, empty if there are none.
         /// </returns>
         public IEnumerable<ExtendedAppointmentData> GetAllExtendedAppointmentData(int hoursLimit)
         {
@@ -35,7 +35,7 @@ namespace Spitfire.Services.Implementations
                 return allAppointments;
             }
 
-            return null;
+            return new ExtendedAppointmentData[0];
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Spitfire.Wcf.Services
 
         public void ManualImport()
         {
-            var visitImporter = new PatientVisitImporter();
+            var visitImporter = (PatientVisitImporter)ComponentLocator.Get<IDependencyInjector>().Create(typeof(PatientVisitImporter));
 
             visitImporter.Run(50,48);
         }

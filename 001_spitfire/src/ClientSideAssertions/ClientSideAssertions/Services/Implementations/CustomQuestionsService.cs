@@ -123,7 +123,7 @@ namespace Spitfire.Services.Implementations
             if (Questions.Count() > index && index >= 0)
             {
                 var questions = Questions;
-                questions[index].Answers.First(x => x.AnswerId == answer).Selected = true;
+                foreach (var a in questions[index].Answers) a.Selected = a.AnswerId == answer;
                 if (questions[index].Answers.First(x => x.AnswerId == answer).AnswerForcesSendToReception)
                 {
                     questions[index].AnswerForcesSendToReception = true;
