@@ -122,6 +122,12 @@ namespace TrueClarity.Extensibility.ComponentModel
         internal object Get(Type type)
         {
             var items = HttpContext.Current == null ? null : HttpContext.Current.Items;
+            if (items != null && !items.Contains(ItemsKey))
+            {
+                // A new request: the fields that depend on an event take this request's values.
+                items[ItemsKey] = true;
+                Refresh(null);
+            }
             var key = ItemsKey + type.FullName;
             if (items != null && items.Contains(key))
                 return items[key];
@@ -158,14 +164,14 @@ namespace TrueClarity.Extensibility.ComponentModel
                 _dependencies.RemoveAll(d => ReferenceEquals(d.Item1.Target, instance));
         }
 
-        /// <summary>Activates afresh what depends on the event, and hands it to the fields that depend on it.</summary>
+        /// <summary>Activates afresh what depends on the event (any event: null), and hands it to the fields that depend on it.</summary>
         private void Refresh(string eventName)
         {
             List<Tuple<WeakReference, FieldInfo, string>> dependent;
             lock (_dependencies)
             {
                 _dependencies.RemoveAll(d => !d.Item1.IsAlive);
-                dependent = _dependencies.Where(d => d.Item3 == eventName).ToList();
+                dependent = _dependencies.Where(d => eventName == null || d.Item3 == eventName).ToList();
             }
             if (HttpContext.Current != null)
                 foreach (var type in dependent.Select(d => d.Item2.FieldType).Distinct())
