@@ -5,7 +5,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 root=$PWD
 run=$root/.run
-sites="8081:9081:002_SpitfireWcfServices/src/solvonor/Spitfire.Wcf.Services 8083:9083:001_spitfire/Example"
+sites="8081:9081:002_SpitfireWcfServices/src/solvonor/Spitfire.Wcf.Services 8083:9083:001_spitfire/Example 8082:9082:003_SpitfireMvcWebsite/src/Spitfire.Mvc.Website/Projects/Spitfire.Mvc.Website"
 
 stop() {
   [ -f "$run/nginx.pid" ] && kill "$(cat "$run/nginx.pid")" 2>/dev/null || true
@@ -54,6 +54,7 @@ case "${1:-}" in
     start
     echo "MariaDB:        127.0.0.1:3307 (databases spitfire, activity)"
     echo "Visit service:  http://127.0.0.1:8081/VisitWcfService.svc"
+    echo "Patient site:   http://127.0.0.1:8082/"
     echo "Kiosk example:  http://127.0.0.1:8083/"
     echo "Press Ctrl+C to stop."
     while true; do sleep 3600; done ;;

@@ -282,7 +282,7 @@ namespace Spitfire.Mvc.Website.Controllers
             {
                 var cookie = new HttpCookie("IntoAnywhereMobile");
 
-                cookie.Values["VisitId"] = visit.VisitId.ToString();
+                cookie.Values["VisitId"] = visit.Reference;
                 cookie.Values["VisitDate"] = visit.VisitDate.ToString();
                 cookie.Values["LastVisit"] = DateTime.Now.ToString();
                 cookie.HttpOnly = false;

@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Spitfire.Mvc.Website.MvcApplication" Language="C#" %>
