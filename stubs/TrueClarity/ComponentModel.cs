@@ -140,6 +140,7 @@ namespace TrueClarity.Extensibility.ComponentModel
 
         internal object Get(Type type)
         {
+            Storage.BeginRequest();
             if (type.IsInstanceOfType(this))
                 return this;
             if (type == typeof(IDependencyInjector))

@@ -119,15 +119,21 @@ namespace TrueClarity.Extensibility.ComponentModel
             return (T)Get(typeof(T));
         }
 
-        internal object Get(Type type)
+        /// <summary>In a new request, the fields that depend on an event take this request's values.</summary>
+        internal void BeginRequest()
         {
             var items = HttpContext.Current == null ? null : HttpContext.Current.Items;
             if (items != null && !items.Contains(ItemsKey))
             {
-                // A new request: the fields that depend on an event take this request's values.
                 items[ItemsKey] = true;
                 Refresh(null);
             }
+        }
+
+        internal object Get(Type type)
+        {
+            BeginRequest();
+            var items = HttpContext.Current == null ? null : HttpContext.Current.Items;
             var key = ItemsKey + type.FullName;
             if (items != null && items.Contains(key))
                 return items[key];
