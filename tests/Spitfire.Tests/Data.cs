@@ -42,6 +42,12 @@ namespace Spitfire.Tests
         public static string ImportVisit(string patientId)
         {
             ((PatientVisitImporter)ComponentLocator.Get<IDependencyInjector>().Create(typeof(PatientVisitImporter))).Run(0, 48);
+            return VisitReference(patientId);
+        }
+
+        /// <summary>The reference of the visit the import made for the patient.</summary>
+        public static string VisitReference(string patientId)
+        {
             return (string)Scalar("SELECT v.Reference FROM Visit v JOIN Patient p ON p.PatientId = v.PatientId WHERE p.PasPatientId = @p0", patientId);
         }
     }

@@ -4,21 +4,18 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using MySqlConnector;
 using Xunit;
 
 namespace Spitfire.Tests
 {
     /// <summary>
     /// The patient web site's jobs (JOBS.md A1-A7), as a browser does them against the site the test command serves,
-    /// for a visit that the visit service's ManualImport makes from an appointment due in five minutes.
+    /// for a visit that the visit service's ManualImport makes from a due appointment.
     /// </summary>
     public class PatientSiteTests
     {
         private const string Site = "http://127.0.0.1:8082";
         private const string VisitService = "http://127.0.0.1:8081/VisitWcfService.svc";
-        private const string SpitfireDatabase = "Server=127.0.0.1;Port=3307;Database=spitfire;User ID=root;Password=;";
-        private const string ActivityDatabase = "Server=127.0.0.1;Port=3307;Database=activity;User ID=root;Password=;";
 
         [Fact]
         public void SignInStepByStepReachesTheHomePage()
@@ -227,10 +224,7 @@ namespace Spitfire.Tests
             }
         }
 
-        /// <summary>
-        /// An appointment (female, born 15 March, SW1A 1AA) made a visit by ManualImport; due in five minutes, so that it
-        /// comes before any later ones, since ManualImport takes the first 50.
-        /// </summary>
+        /// <summary>An appointment (female, born 15 March, SW1A 1AA) made a visit by the visit service's ManualImport.</summary>
         private class DueVisit
         {
             public string Reference;
@@ -239,46 +233,23 @@ namespace Spitfire.Tests
 
             public static DueVisit Import()
             {
-                var id = Guid.NewGuid().ToString("N").Substring(0, 16);
-                var visit = new DueVisit { Consultant = "Dr " + id };
-                using (var connection = new MySqlConnection(SpitfireDatabase))
+                var patientId = Data.AddDueAppointment("19800315", "F", "SW1A 1AA");
+                var visit = new DueVisit { Consultant = "Dr " + patientId };
+                Data.Scalar("UPDATE BpOutPat SET consultant = @p0 WHERE PatientID = @p1", visit.Consultant, patientId);
+                using (var client = new WebClient())
                 {
-                    connection.Open();
-                    var insert = new MySqlCommand("INSERT INTO BpOutPat (PatientID, fname1, sname, dob, Sex, pcode, AppointmentID, AppDate, AppDateTime, Apptime, Clinic, consultant, specialty) " +
-                        "VALUES (@id, 'Ann', 'Example', '19800315', 'F', 'SW1A 1AA', @id, DATE(NOW() + INTERVAL 5 MINUTE), NOW() + INTERVAL 5 MINUTE, " +
-                        "DATE_FORMAT(NOW() + INTERVAL 5 MINUTE, '%H:%i'), 'CLIN1', @consultant, 'Cardiology')", connection);
-                    insert.Parameters.AddWithValue("@id", id);
-                    insert.Parameters.AddWithValue("@consultant", visit.Consultant);
-                    insert.ExecuteNonQuery();
-
-                    using (var client = new WebClient())
-                    {
-                        client.DownloadString(VisitService + "/ManualImport");
-                    }
-
-                    var select = new MySqlCommand("SELECT v.Reference, b.Id FROM BpOutPat b JOIN Patient p ON p.PasPatientId = b.PatientID " +
-                        "JOIN Visit v ON v.PatientId = p.PatientId WHERE b.AppointmentID = @id", connection);
-                    select.Parameters.AddWithValue("@id", id);
-                    using (var reader = select.ExecuteReader())
-                    {
-                        Assert.True(reader.Read(), "ManualImport made no visit for appointment " + id);
-                        visit.Reference = reader.GetString(0);
-                        visit.BpOutPatId = reader.GetInt32(1);
-                    }
+                    client.DownloadString(VisitService + "/ManualImport");
                 }
+                visit.Reference = Data.VisitReference(patientId);
+                Assert.True(visit.Reference != null, "ManualImport made no visit for patient " + patientId);
+                visit.BpOutPatId = (int)Data.Scalar("SELECT Id FROM BpOutPat WHERE PatientID = @p0", patientId);
                 return visit;
             }
 
             /// <summary>The action the Activity database holds for the appointment's arrival event.</summary>
             public string ActivityAction()
             {
-                using (var connection = new MySqlConnection(ActivityDatabase))
-                {
-                    connection.Open();
-                    var select = new MySqlCommand("SELECT Action FROM AppointmentEvent WHERE Appointment_ID = @id AND Event_ID = -1", connection);
-                    select.Parameters.AddWithValue("@id", BpOutPatId);
-                    return select.ExecuteScalar() as string;
-                }
+                return Data.Scalar("SELECT Action FROM activity.AppointmentEvent WHERE Appointment_ID = @p0 AND Event_ID = -1", BpOutPatId) as string;
             }
         }
     }

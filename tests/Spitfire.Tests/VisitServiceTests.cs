@@ -28,8 +28,7 @@ namespace Spitfire.Tests
         {
             var patientId = Data.AddDueAppointment("19800315", "F", "BS1 4DJ");
             _service.ManualImport();
-            var reference = (string)Data.Scalar("SELECT v.Reference FROM Visit v JOIN Patient p ON p.PatientId = v.PatientId WHERE p.PasPatientId = @p0", patientId);
-            return _service.AuthenticateVisit(reference, "Female", 3, 15, "BS14DJ");
+            return _service.AuthenticateVisit(Data.VisitReference(patientId), "Female", 3, 15, "BS14DJ");
         }
 
         [Fact]
