@@ -24,6 +24,7 @@ namespace Spitfire.Tests
             Assert.Contains("href=\"/Styles/English.css\"", page);
             Assert.DoesNotContain("HiVis.css", page);
             Assert.Contains("<script type=\"text/javascript\" src=\"/Scripts/jquery.cycle.all.js\"></script>", page);
+            Assert.Contains("$.fn.cycle = function", Get("Scripts/jquery.cycle.all.js"));
             Assert.Contains("<input type=\"image\" name=\"welsh\" id=\"welsh\" src=\"Images/welsh.png\" alt=\"Cymraeg\" />", page);
             Assert.Contains("$create(Spitfire.Web.UI.ImageSwappingButton, {\"hoverImageUrl\":\"/Images/welsh-clicked.png\",\"swapEventName\":\"mousedown\"}", page);
             Assert.Contains("<img src=\"/Images/Rotator/slide1.png\"", page);
