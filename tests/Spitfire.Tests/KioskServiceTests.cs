@@ -59,7 +59,8 @@ namespace Spitfire.Tests
         {
             WebRequest.Begin(KioskBrowser);
             var users = Service<IUserService>();
-            var early = users.GetUserWithAppointment(Patient(DateTime.Now.AddMinutes(90)));
+            // Out of the window (60 minutes before, 30 after) and still today.
+            var early = users.GetUserWithAppointment(Patient(DateTime.Now.AddMinutes(DateTime.Now.Hour < 12 ? 90 : -90)));
             var due = users.GetUserWithAppointment(Patient(DateTime.Now.AddMinutes(20)));
 
             Assert.False(AppointmentUtility.IsTimeValid(early));
