@@ -32,6 +32,7 @@ namespace Spitfire.Wcf.Services
 
         public void ClearData()
         {
+            // Only a client on this machine gets here (ClearDataModule).
             var sqlManager = new SqlManager();
             var clearDataProcedure = sqlManager.GetProcedure("anywhere_DataReset_DeleteCommand");
 
