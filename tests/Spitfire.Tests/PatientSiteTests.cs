@@ -53,6 +53,12 @@ namespace Spitfire.Tests
             Assert.Equal("/Authentication/DayOfBirth", returning.Get("/").Url);
             returning.Post("/Authentication/DayOfBirth", "dayOfBirth", "15");
             Assert.Contains("Your visit " + visit.Reference, returning.Get("/").Html);
+
+            // A cookie made by hand with the visit's reference signs nobody in.
+            var made = new Browser();
+            made.AddCookie("IntoAnywhereMobile", "VisitId=" + visit.Reference);
+            Assert.Equal("/Authentication/DayOfBirth", made.Get("/").Url);
+            Assert.Equal("/Authentication/AuthenticationFailed", made.Post("/Authentication/DayOfBirth", "dayOfBirth", "15").Url);
         }
 
         [Fact]
@@ -181,6 +187,11 @@ namespace Spitfire.Tests
                     body.Write(form, 0, form.Length);
                 }
                 return Send(request);
+            }
+
+            public void AddCookie(string name, string value)
+            {
+                _cookies.Add(new Cookie(name, value, "/", new Uri(Site).Host));
             }
 
             /// <summary>The browser closed and opened again: only the cookies that outlive the session are left.</summary>

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Text;
 using System.Web;
 using System.Web.Mvc;
+using System.Web.Security;
 using System.ServiceModel.Web;
 using Spitfire.Wcf.Services;
 using Spitfire.Services.Data;
@@ -76,18 +78,19 @@ namespace Spitfire.Mvc.Website.Controllers
                         visitReference = parameters.VisitReference;
                     }
 
-                    var factory = new WebChannelFactory<IVisitWcfService>("VisitWcfServiceRest");
-
-                    var channel = factory.CreateChannel();
-
-                    if (parameters.MonthOfBirth.HasValue && parameters.DayOfBirth.HasValue)
+                    using (var factory = new WebChannelFactory<IVisitWcfService>("VisitWcfServiceRest"))
                     {
-                        visit = channel.AuthenticateVisit(visitReference, parameters.Gender.ToString()
-                            , (int)parameters.MonthOfBirth, (int)parameters.DayOfBirth, parameters.Postcode);
-                    }
-                    else if (parameters.CookieRoute && parameters.DayOfBirth.HasValue )
-                    {
-                        visit = channel.AuthenticateCookieVisit(visitReference, (int)parameters.DayOfBirth);
+                        var channel = factory.CreateChannel();
+
+                        if (parameters.MonthOfBirth.HasValue && parameters.DayOfBirth.HasValue)
+                        {
+                            visit = channel.AuthenticateVisit(visitReference, parameters.Gender.ToString()
+                                , (int)parameters.MonthOfBirth, (int)parameters.DayOfBirth, parameters.Postcode);
+                        }
+                        else if (parameters.CookieRoute && parameters.DayOfBirth.HasValue )
+                        {
+                            visit = channel.AuthenticateCookieVisit(visitReference, (int)parameters.DayOfBirth);
+                        }
                     }
                 }
 
@@ -120,7 +123,7 @@ namespace Spitfire.Mvc.Website.Controllers
             {
                 parameters = new AuthenticationParameters();
 
-                parameters.VisitReference = Server.HtmlEncode(Request.Cookies["IntoAnywhereMobile"]["VisitId"]);
+                parameters.VisitReference = Server.HtmlEncode(CookieVisitReference(Request.Cookies["IntoAnywhereMobile"]["VisitId"]));
 
                 parameters.CookieRoute = true;
 
@@ -282,7 +285,8 @@ namespace Spitfire.Mvc.Website.Controllers
             {
                 var cookie = new HttpCookie("IntoAnywhereMobile");
 
-                cookie.Values["VisitId"] = visit.Reference;
+                // Protected, so that no one can make the cookie of another visit.
+                cookie.Values["VisitId"] = HttpServerUtility.UrlTokenEncode(MachineKey.Protect(Encoding.UTF8.GetBytes(visit.Reference), "IntoAnywhereMobile"));
                 cookie.Values["VisitDate"] = visit.VisitDate.ToString();
                 cookie.Values["LastVisit"] = DateTime.Now.ToString();
                 cookie.HttpOnly = false;
@@ -292,6 +296,19 @@ namespace Spitfire.Mvc.Website.Controllers
                 ClearCookie();
 
                 Response.AppendCookie(cookie);
+            }
+        }
+
+        protected string CookieVisitReference(string value)
+        {
+            try
+            {
+                return Encoding.UTF8.GetString(MachineKey.Unprotect(HttpServerUtility.UrlTokenDecode(value), "IntoAnywhereMobile"));
+            }
+            catch (Exception)
+            {
+                // Not a cookie this site made.
+                return null;
             }
         }
 

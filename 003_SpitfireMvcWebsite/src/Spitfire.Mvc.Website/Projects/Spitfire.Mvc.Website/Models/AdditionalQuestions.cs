@@ -51,11 +51,12 @@ namespace Spitfire.Mvc.Website.Models
 
                 if (visit != null)
                 {
-                    var factory = new WebChannelFactory<IVisitWcfService>("VisitWcfServiceRest");
+                    using (var factory = new WebChannelFactory<IVisitWcfService>("VisitWcfServiceRest"))
+                    {
+                        var channel = factory.CreateChannel();
 
-                    var channel = factory.CreateChannel();
-
-                    CurrentAdditionalQuestions = channel.GetAdditionalQuestions(visit.VisitId);
+                        CurrentAdditionalQuestions = channel.GetAdditionalQuestions(visit.VisitId);
+                    }
                 }
 
             }
@@ -71,11 +72,12 @@ namespace Spitfire.Mvc.Website.Models
             {
                 visit.AdditionalQuestionsChecked = System.DateTime.Now;
 
-                var factory = new WebChannelFactory<IVisitWcfService>("VisitWcfServiceRest");
+                using (var factory = new WebChannelFactory<IVisitWcfService>("VisitWcfServiceRest"))
+                {
+                    var channel = factory.CreateChannel();
 
-                var channel = factory.CreateChannel();
-
-                visit = channel.UpdateVisit(visit);
+                    visit = channel.UpdateVisit(visit);
+                }
 
                 controller.HttpContext.Session["Visit"] = visit;
             }
@@ -88,13 +90,14 @@ namespace Spitfire.Mvc.Website.Models
             if (question != null)
             {
 
-                var factory = new WebChannelFactory<IVisitWcfService>("VisitWcfServiceRest");
+                using (var factory = new WebChannelFactory<IVisitWcfService>("VisitWcfServiceRest"))
+                {
+                    var channel = factory.CreateChannel();
 
-                var channel = factory.CreateChannel();
+                    question.Answers.ToList().ForEach(a => a.Selected = false);
 
-                question.Answers.ToList().ForEach(a => a.Selected = false);
-
-                CurrentAdditionalQuestions = channel.AnswerAdditionalQuestion(visit, CurrentAdditionalQuestions, question, picklist.MappingKey);
+                    CurrentAdditionalQuestions = channel.AnswerAdditionalQuestion(visit, CurrentAdditionalQuestions, question, picklist.MappingKey);
+                }
             }
         }
 

@@ -51,11 +51,12 @@ namespace Spitfire.Mvc.Website.Models
 
                 if (visit != null)
                 {
-                    var factory = new WebChannelFactory<IVisitWcfService>("VisitWcfServiceRest");
+                    using (var factory = new WebChannelFactory<IVisitWcfService>("VisitWcfServiceRest"))
+                    {
+                        var channel = factory.CreateChannel();
 
-                    var channel = factory.CreateChannel();
-
-                    CurrentDemographicQuestions = channel.GetDemographicQuestions(visit.VisitId);
+                        CurrentDemographicQuestions = channel.GetDemographicQuestions(visit.VisitId);
+                    }
                 }
 
             }
@@ -71,11 +72,12 @@ namespace Spitfire.Mvc.Website.Models
             {
                 visit.DemographicsChecked = System.DateTime.Now;
 
-                var factory = new WebChannelFactory<IVisitWcfService>("VisitWcfServiceRest");
+                using (var factory = new WebChannelFactory<IVisitWcfService>("VisitWcfServiceRest"))
+                {
+                    var channel = factory.CreateChannel();
 
-                var channel = factory.CreateChannel();
-
-                visit = channel.UpdateVisit(visit);
+                    visit = channel.UpdateVisit(visit);
+                }
 
                 controller.HttpContext.Session["Visit"] = visit;
             }
@@ -97,11 +99,12 @@ namespace Spitfire.Mvc.Website.Models
 
             if (question != null)
             {
-                var factory = new WebChannelFactory<IVisitWcfService>("VisitWcfServiceRest");
+                using (var factory = new WebChannelFactory<IVisitWcfService>("VisitWcfServiceRest"))
+                {
+                    var channel = factory.CreateChannel();
 
-                var channel = factory.CreateChannel();
-
-                CurrentDemographicQuestions = channel.AnswerDemographicQuestion(visit, CurrentDemographicQuestions, DemographicQuestionAnswer.No, question, newValue);
+                    CurrentDemographicQuestions = channel.AnswerDemographicQuestion(visit, CurrentDemographicQuestions, DemographicQuestionAnswer.No, question, newValue);
+                }
             }
         }
 

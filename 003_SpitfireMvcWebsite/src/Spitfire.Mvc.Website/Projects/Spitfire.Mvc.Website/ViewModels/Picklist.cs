@@ -24,11 +24,12 @@ namespace Spitfire.Mvc.Website.ViewModels
 
         public void SetSelectListItemsFromMapping(string bpoutpatColumnName)
         {
-            var factory = new WebChannelFactory<IVisitWcfService>("VisitWcfServiceRest");
+            using (var factory = new WebChannelFactory<IVisitWcfService>("VisitWcfServiceRest"))
+            {
+                var channel = factory.CreateChannel();
 
-            var channel = factory.CreateChannel();
-
-            SelectListItems = channel.GetAllPickListMappings(bpoutpatColumnName);
+                SelectListItems = channel.GetAllPickListMappings(bpoutpatColumnName);
+            }
         }
 
         public void SetSelectListItemsFromQuestionAnswers(AdditionalQuestion additionalQuestion)
