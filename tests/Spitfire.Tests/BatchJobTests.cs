@@ -88,6 +88,25 @@ namespace Spitfire.Tests
         }
 
         [Fact]
+        public void LineWithAMalformedDateOfBirthFailsItsFile()
+        {
+            var id = NewId();
+            var file = Path.Combine(Path.GetTempPath(), id + ".csv");
+            File.WriteAllText(file, DefaultLayoutLine(id, "A" + id).Replace(",19700201,", ",1970-02,") + "\n", Latin1);
+
+            try
+            {
+                Assert.False(Create<AppointmentCsvImporter>().ProcessFile(new FileInfo(file), "default"));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+
+            Assert.Equal(0L, Data.Scalar("SELECT COUNT(*) FROM BpOutPat WHERE PatientID = @p0", id));
+        }
+
+        [Fact]
         public void StgRisLineKeepsItsPostcodeDateAndClinic()
         {
             var id = NewId();
@@ -148,6 +167,31 @@ namespace Spitfire.Tests
             AssertExportedOnce(() => Create<DemographicCsvExporter>().Run(),
                 ComponentLocator.Get<IDemographicExporterComponent>().Get().DestinationPath, id, id + ",MR,John,,Smith,");
             Assert.True((bool)Data.Scalar("SELECT Exported FROM DemographicQuestionAnswer WHERE PatientId = @p0", id));
+        }
+
+        [Fact]
+        public void DemographicChangeThatCouldNotBeWrittenIsNotMarkedExported()
+        {
+            var id = NewId();
+            Data.Scalar("INSERT INTO DemographicQuestionAnswer (PatientId, QuestionId, Title, FName1, SName, FieldChanged, FieldChangedFrom, FieldChangedTo, DateTime) " +
+                        "VALUES (@p0, 1, 'Mr', 'John', 'Smith', 'Telephone', '01234 567890', '01234 999999', NOW())", id);
+            var settings = ComponentLocator.Get<IDemographicExporterComponent>().Get();
+            var destination = settings.DestinationPath;
+            var format = settings.FileNameFormat;
+            // A full disk: every write to /dev/full fails.
+            settings.DestinationPath = "/dev";
+            settings.FileNameFormat = "'full'";
+            try
+            {
+                Assert.ThrowsAny<IOException>(() => Create<DemographicCsvExporter>().Run());
+            }
+            finally
+            {
+                settings.DestinationPath = destination;
+                settings.FileNameFormat = format;
+            }
+
+            Assert.False((bool)Data.Scalar("SELECT Exported FROM DemographicQuestionAnswer WHERE PatientId = @p0", id));
         }
 
         [Fact]
@@ -254,8 +298,17 @@ namespace Spitfire.Tests
             HttpContext.Current = new HttpContext(new SimpleWorkerRequest(string.Empty, string.Empty, TextWriter.Null));
             try
             {
-                var download = Create<ResourceDownloadService>();
+                // Where its folder can't be made, the download fails and says so.
+                var folder = HttpContext.Current.Server.MapPath("/ResourceFiles");
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
+                File.WriteAllText(folder, string.Empty);
+                Assert.True(Create<ResourceDownloadService>().CreateAllResourcesZip().Error);
+                File.Delete(folder);
 
+                var download = Create<ResourceDownloadService>();
                 Assert.Equal("Zip file has been generated successfully", download.CreateAllResourcesZip().Message);
 
                 using (var zip = new ZipFile(HttpContext.Current.Server.MapPath(download.GeneratedZipFileUrl)))

@@ -65,6 +65,7 @@ namespace Spitfire.Tests
 
             Assert.False(AppointmentUtility.IsTimeValid(early));
             Assert.True(AppointmentUtility.IsTimeValid(due));
+            Assert.False(users.CheckUserIn(null, true, true, true, true, true, true, true));
             Assert.True(users.CheckUserIn(due, true, true, true, true, true, true, true));
             Assert.True(users.CompleteCheckin(due));
             users.UpdateDemographicsHaveChanged(due.PatientID, "Address");
@@ -118,6 +119,23 @@ namespace Spitfire.Tests
             Assert.True(custom.AnswerQuestion("1", interpreter));
             Assert.True(custom.GetRedirectToReception(user.ID));
             Assert.Equal("Yes", Data.Scalar("SELECT ResponseGiven FROM AdditionalQuestionResponse WHERE BpOutpatId = @p0 AND QuestionId = 1", user.ID));
+        }
+
+        [Fact]
+        public void NextOfKinAddressAnsweredFirstLeavesTheLaterStepsToDo()
+        {
+            WebRequest.Begin(KioskBrowser);
+            var user = Service<IUserService>().GetUserWithAppointment(Patient(DateTime.Now.AddMinutes(20)));
+            HttpContext.Current.Session["MatchingUser"] = user;
+            var demographics = Service<IDemographicService>();
+            // A kiosk that asks for the next of kin's address before the patient's own.
+            var questions = demographics.GetDemographicQuestions(user.ID, false).OrderBy(q => q.ResourceKey != "nextofkinaddress").ToArray();
+            HttpContext.Current.Session["DemographicQuestions"] = questions;
+
+            demographics.AnswerQuestion(DemographicQuestionAnswer.No, 0, "3 Low Street");
+            demographics.AnswerQuestion(DemographicQuestionAnswer.No, Array.FindIndex(questions, q => q.ResourceKey == "address"), "2 Low Street");
+
+            Assert.Equal(new[] { "~/UpdateAddress.aspx?column=NextKinAddress1", "~/UpdateAddress.aspx?column=Address1" }, demographics.GetNextSteps().Select(s => s.Step));
         }
 
         [Fact]
@@ -182,11 +200,20 @@ namespace Spitfire.Tests
             logging.Log(gender, CheckinAction.InputDataOrButton, "F");
             CheckinController.StateChange(gender, new CheckinStateData { State = CheckinState.BirthMonth, URL = "~/BirthMonth.aspx" });
 
+            Assert.Equal(CheckinState.DemographicQuestions, new AddressUpdatePage().CurrentState().State);
             Assert.Equal(2, gender.StepNo);
             Assert.Equal(6, CheckinController.GetTotalSteps());
             Assert.Equal("/BirthMonth.aspx", HttpContext.Current.Response.RedirectLocation);
             Assert.Equal("K1|A1|CLINIC1|3|1|F", Data.Scalar("SELECT CONCAT_WS('|', KioskCode, AreaCode, ClinicCode, CurrentState, Action, DataInput) FROM CheckinLogging WHERE CheckinSessionId = @p0",
                 CheckinController.GetCheckinSessionId().ToString()));
+        }
+
+        /// <summary>A kiosk site's page that updates one demographic answer.</summary>
+        private class AddressUpdatePage : Spitfire.Web.UI.Dependency.DependencyDemographicUpdatePage
+        {
+            public override string CurrentUrl { get { return "~/UpdateAddress.aspx"; } }
+
+            public override CheckinState CurrentCheckinState { get { return CheckinState.DemographicQuestions; } }
         }
     }
 }

@@ -77,7 +77,7 @@ namespace Spitfire.Tests
         }
 
         [Fact]
-        public void AdditionalAnswerIsSaved()
+        public void AdditionalAnswerIsSavedAndAChangedAnswerReplacesIt()
         {
             var visit = ImportVisit();
             var questions = _service.GetAdditionalQuestions(visit.VisitId);
@@ -87,6 +87,11 @@ namespace Spitfire.Tests
 
             Assert.True(answered.First().Answers.First().Selected);
             Assert.Equal(1L, Data.Scalar("SELECT COUNT(*) FROM AdditionalQuestionResponse WHERE VisitId = @p0", visit.VisitId.ToString()));
+
+            var changed = _service.AnswerAdditionalQuestion(visit, answered, answered.First(), question.Answers[1].AnswerId);
+
+            Assert.Equal(question.Answers[1].AnswerId, changed.First().Answers.Single(a => a.Selected).AnswerId);
+            Assert.Equal(question.Answers[1].AnswerId, Data.Scalar("SELECT QuestionAnswerId FROM AdditionalQuestionResponse WHERE VisitId = @p0 ORDER BY Id DESC LIMIT 1", visit.VisitId.ToString()).ToString());
         }
 
         [Fact]

@@ -39,6 +39,7 @@ namespace Spitfire.Domain
                         foreach (var row in exportRows)
                         {
                             stream.WriteLine(string.Join(",", row.Values));
+                            stream.Flush();
                             writer.WriteEntry(string.Format("Writing patient id {0}, row id {1}", row.PatientId, row.Id));
                             writer.WriteEntry(string.Format("Successfully processed updates. Written file {0}", filePath));
                             _demogService.DemographicUpdateExported(row.Id);

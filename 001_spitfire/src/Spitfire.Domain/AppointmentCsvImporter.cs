@@ -37,7 +37,7 @@ namespace Spitfire.Domain
                         string outputPath = Path.Combine(settings.DestinationPath.TrimEnd("\\".ToCharArray()),(success ? "success" : "failed"));
                         var outputDirectory = new DirectoryInfo(outputPath);
                         outputDirectory.CreateDirectoriesIfRequired();
-                        csvFile.CopyTo(string.Format("{0}\\[{1}]{2}", outputPath, DateTime.Now.ToString("yyyyMMddhhmmss"), csvFile.Name), true);
+                        csvFile.CopyTo(string.Format("{0}\\[{1}]{2}", outputPath, DateTime.Now.ToString("yyyyMMddHHmmss"), csvFile.Name), true);
                         csvFile.Delete();
                     }
                 }

@@ -44,6 +44,7 @@ namespace Spitfire.Domain
                         var updateToProcess = updates.FirstOrDefault();
 
                         fileWriter.WriteLine(string.Join(",", updateToProcess.Values));
+                        fileWriter.Flush();
 
                         logger.WriteEntry(string.Format("Writing patient id {0}", updateToProcess.PatientId));
                         logger.WriteEntry(string.Format("Successfully processed updates. Written file {0}", filePath));

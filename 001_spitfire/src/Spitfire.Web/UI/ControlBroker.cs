@@ -142,7 +142,7 @@ namespace Spitfire.Web.UI
         {
             Type eventNamesClass = Type.GetType(EventNamesClass);
 
-            FieldInfo raiseField = eventNamesClass.GetField(EventReference);
+            FieldInfo raiseField = eventNamesClass != null ? eventNamesClass.GetField(EventReference) : null;
 
             if (raiseField != null)
             {

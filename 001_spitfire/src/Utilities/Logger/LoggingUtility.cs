@@ -21,9 +21,11 @@ namespace Spitfire.Utilities
         {
             try
             {
-                StreamWriter sw = File.AppendText(_logfile);
-                sw.WriteLine(string.Format("[ INF ] {0:yyyy.MM.dd HH:mm:ss} {1}", DateTime.Now, message));
-                sw.Close();
+                using (StreamWriter sw = File.AppendText(_logfile))
+                {
+                    sw.WriteLine(string.Format("[ INF ] {0:yyyy.MM.dd HH:mm:ss} {1}", DateTime.Now, message));
+                    sw.Close();
+                }
             }
             catch (Exception)
             {
@@ -34,10 +36,12 @@ namespace Spitfire.Utilities
         {
             try
             {
-                StreamWriter sw = File.AppendText(_logfile);
-                sw.WriteLine(string.Format("[ERROR] {0:yyyy.MM.dd HH:mm:ss} {1}", DateTime.Now, message));
-                sw.Flush();
-                sw.Close();
+                using (StreamWriter sw = File.AppendText(_logfile))
+                {
+                    sw.WriteLine(string.Format("[ERROR] {0:yyyy.MM.dd HH:mm:ss} {1}", DateTime.Now, message));
+                    sw.Flush();
+                    sw.Close();
+                }
             }
             catch (Exception)
             {

@@ -53,7 +53,7 @@ namespace Spitfire.Web
             {
                 if (_language == null)
                 {
-                    return new LanguageData
+                    _language = new LanguageData
                     {
                         Country = Country,
                         LanguageID = LanguageId
@@ -99,7 +99,7 @@ namespace Spitfire.Web
                 }
                 else
                 {
-                    return HttpContext.Current.Request.UserAgent.ToLower().Contains("sitekiosk");
+                    return (HttpContext.Current.Request.UserAgent ?? string.Empty).ToLower().Contains("sitekiosk");
                 }
             }
         }

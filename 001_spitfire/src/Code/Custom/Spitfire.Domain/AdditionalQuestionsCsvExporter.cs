@@ -44,6 +44,7 @@ namespace Spitfire.Domain
                         foreach (var additionalQuestion in additionalQuestionsUpdates)
                         {
                             stream.WriteLine(string.Join(",", additionalQuestion.Values));
+                            stream.Flush();
 
                             logWriter.WriteEntry(string.Format("Writing patient id {0}", additionalQuestion.PatientId));
 

@@ -287,7 +287,7 @@ namespace Spitfire.Services.Implementations
                 returnValue = this.CheckIn(user);
             }
 
-            var users = this.GetAllUsersAppointments(user);
+            var users = user != null ? this.GetAllUsersAppointments(user) : new UserData[0];
 
             List<UserData> validUsers = new List<UserData>();
 

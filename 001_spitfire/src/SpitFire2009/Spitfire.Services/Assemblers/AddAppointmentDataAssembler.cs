@@ -133,6 +133,7 @@ namespace Spitfire.Services.Assemblers
             }
             catch (Exception)
             {
+                throw;
             }
             return addAppointment;
         }
@@ -213,6 +214,7 @@ namespace Spitfire.Services.Assemblers
             }
             catch (Exception)
             {
+                throw;
             }
             return addAppointment;
         }
@@ -270,6 +272,7 @@ namespace Spitfire.Services.Assemblers
             }
             catch (Exception)
             {
+                throw;
             }
             return addAppointment;
         }
@@ -321,6 +324,7 @@ namespace Spitfire.Services.Assemblers
             }
             catch (Exception)
             {
+                throw;
             }
             return addAppointment;
         }
@@ -377,9 +381,9 @@ namespace Spitfire.Services.Assemblers
                 addAppointment.ShowDemographicsQuestions = true;
                 addAppointment.SourcePas = "CERNER";
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var x = ex.Message;
+                throw;
             }
             return addAppointment;
         }

@@ -86,7 +86,7 @@ namespace Spitfire.Activators
             {
                 return _settings.Area;
             }
-            var useragent = System.Web.HttpContext.Current.Request.UserAgent;
+            var useragent = System.Web.HttpContext.Current.Request.UserAgent ?? string.Empty;
             var areaIndex = useragent.IndexOf("Area=");
 
             if (areaIndex > -1)
@@ -114,7 +114,7 @@ namespace Spitfire.Activators
             {
                 return _settings.KioskId;
             }
-            var useragent = System.Web.HttpContext.Current.Request.UserAgent;
+            var useragent = System.Web.HttpContext.Current.Request.UserAgent ?? string.Empty;
             var kioskIndex = useragent.IndexOf("KioskId=");
             if (kioskIndex > -1)
             {
@@ -155,7 +155,7 @@ namespace Spitfire.Activators
         /// </summary>
         private bool GetForceHiVis()
         {
-            var useragent = System.Web.HttpContext.Current.Request.UserAgent;
+            var useragent = System.Web.HttpContext.Current.Request.UserAgent ?? string.Empty;
             return useragent.ToLowerInvariant().IndexOf("forcehivis=true") > -1;
         }
         /// <summary>
@@ -173,7 +173,7 @@ namespace Spitfire.Activators
             }
             else
             {
-                isKiosk = System.Web.HttpContext.Current.Request.UserAgent.ToLower().Contains("sitekiosk");
+                isKiosk = (System.Web.HttpContext.Current.Request.UserAgent ?? string.Empty).ToLower().Contains("sitekiosk");
             }
             return isKiosk;
         }

@@ -26,7 +26,7 @@ namespace Spitfire.Services.Data
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return QuestionIndex ^ (Step == null ? 0 : Step.GetHashCode());
         }
     }
 }

@@ -24,10 +24,11 @@ namespace Spitfire.Domain
 		{
 			try
 			{
-				var currLog = File.AppendText(_logfile);
-
-				currLog.WriteLine(string.Format("[ INF ] {0:yyyy.MM.dd HH:mm:ss} {1}", DateTime.Now, message));
-				currLog.Close();
+				using (var currLog = File.AppendText(_logfile))
+				{
+					currLog.WriteLine(string.Format("[ INF ] {0:yyyy.MM.dd HH:mm:ss} {1}", DateTime.Now, message));
+					currLog.Close();
+				}
 			}
 			catch (Exception)
 			{
@@ -38,11 +39,12 @@ namespace Spitfire.Domain
 		{
 			try
 			{
-				var currLog = File.AppendText(_logfile);
-
-				currLog.WriteLine(string.Format("[ERROR] {0:yyyy.MM.dd HH:mm:ss} {1}", DateTime.Now, message));
-				currLog.Flush();
-				currLog.Close();
+				using (var currLog = File.AppendText(_logfile))
+				{
+					currLog.WriteLine(string.Format("[ERROR] {0:yyyy.MM.dd HH:mm:ss} {1}", DateTime.Now, message));
+					currLog.Flush();
+					currLog.Close();
+				}
 			}
 			catch (Exception)
 			{

@@ -13,6 +13,7 @@ namespace Spitfire.Services.Implementations
 
         public QasAddressData[] GetByPostcode(string postcode)
         {
+            _lastError = null;
             QasAddressData[] addresses;
 
             try
@@ -34,6 +35,7 @@ namespace Spitfire.Services.Implementations
 
         public QasAddressData[] GetByMoniker(string moniker)
         {
+            _lastError = null;
 
             QasAddressData[] addresses;
 
@@ -57,6 +59,7 @@ namespace Spitfire.Services.Implementations
 
         public QasAddressData[] GetGPPracticesByPostcode(string postcode)
         {
+            _lastError = null;
             try
             {
                 using (var nas = new QasNearest())

@@ -120,7 +120,7 @@ namespace Spitfire.Services.Implementations
 
         public bool AnswerQuestion(string answer, int index)
         {
-            if (Questions.Count() > index && index >= 0)
+            if (Questions != null && Questions.Count() > index && index >= 0 && Questions[index].Answers.Any(x => x.AnswerId == answer))
             {
                 var questions = Questions;
                 foreach (var a in questions[index].Answers) a.Selected = a.AnswerId == answer;
@@ -146,7 +146,7 @@ namespace Spitfire.Services.Implementations
             AdditionalQuestion[] questions = currentAdditionalQuestions;
 
             AdditionalQuestion question = questions.Where(q => q.QuestionId == additionalQuestion.QuestionId).FirstOrDefault();
-            question.Answers.First(x => x.AnswerId == answerKey).Selected = true;
+            foreach (var a in question.Answers) a.Selected = a.AnswerId == answerKey;
 
             int index = Array.IndexOf(questions, question);
             questions.SetValue(question, index);

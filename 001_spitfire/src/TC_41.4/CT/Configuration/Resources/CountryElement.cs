@@ -43,7 +43,7 @@ namespace Spitfire.Configuration.Resources
             }
         }
 
-        [ConfigurationProperty(_languageIdName, IsRequired=false)]
+        [ConfigurationProperty(_languageIdName, IsRequired=false, DefaultValue=-1)]
         public int LanguageId
         {
             get

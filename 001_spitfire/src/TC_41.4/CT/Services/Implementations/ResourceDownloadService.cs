@@ -103,7 +103,7 @@ namespace Spitfire.Services.Implementations
             }
 
             return new ResourcesAdminMessage
-                       {Error = false, Message = "Zip file could not be generated - see errors below"};
+                       {Error = true, Message = "Zip file could not be generated - see errors below"};
         }
 
         #endregion

@@ -47,7 +47,7 @@ namespace Spitfire.Services.Implementations
 						{
 							if (question.Answer == DemographicQuestionAnswer.No)
 							{
-								var nextStepsIndex = steps.FindIndex(nokpc => nokpc.Step == "~/UpdateAddress.aspx?column=NextKinAddress1");
+								var nextStepsIndex = steps.FindIndex(nokpc => nokpc.Step == question.NextStep && nokpc.Step == "~/UpdateAddress.aspx?column=NextKinAddress1");
 								if (nextStepsIndex == -1)
 								{
 									var step = new DemographicStep() { Step = question.NextStep, QuestionIndex = index };

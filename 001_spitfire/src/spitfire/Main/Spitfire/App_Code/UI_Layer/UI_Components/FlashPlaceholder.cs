@@ -147,7 +147,7 @@ namespace Spitfire.Web.UI
 
             flashObjectScript = string.Format(flashObjectScript, ResolveUrl(FlashPath), FlashVersion, FlashId, Width, Height, ResolveUrl(FlashPath).Substring(0, Math.Max(ResolveUrl(FlashPath).LastIndexOf('/'), 0)));
 
-            ScriptManager.RegisterStartupScript(this, typeof(FlashPlaceholder), "SwfObjectReg", flashObjectScript, true);
+            ScriptManager.RegisterStartupScript(this, typeof(FlashPlaceholder), "SwfObjectReg" + ClientID, flashObjectScript, true);
         }
 
         protected override void Render(HtmlTextWriter writer)

@@ -50,7 +50,7 @@ namespace Spitfire.Web.UI.Dependency
 		{
 			var state = new CheckinStateData
 			{
-				State = CheckinState.SelectEthnicity,
+				State = CurrentCheckinState,
 				URL = CurrentUrl,
 				StepNo = 3,
 				ShortCutStopNo = 3
