@@ -5,7 +5,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 root=$PWD
 run=$root/.run
-sites="8081:9081:002_SpitfireWcfServices/src/solvonor/Spitfire.Wcf.Services 8083:9083:001_spitfire/Example 8082:9082:003_SpitfireMvcWebsite/src/Spitfire.Mvc.Website/Projects/Spitfire.Mvc.Website"
+sites="8081:9081:002_SpitfireWcfServices/src/Spitfire.Wcf.Services 8083:9083:001_spitfire/Example 8082:9082:003_SpitfireMvcWebsite/src/Spitfire.Mvc.Website/Projects/Spitfire.Mvc.Website"
 
 stop() {
   [ -f "$run/nginx.pid" ] && kill "$(cat "$run/nginx.pid")" 2>/dev/null || true
