@@ -54,7 +54,7 @@ namespace Spitfire.Wcf.Services
         public Visit AuthenticateCookieVisit(string visitReference, int dayOfBirth)
         {
             _visitService = ComponentLocator.Get<IServiceLocator>().Get<IVisitService>();
-            return _visitService.AuthenticateVisit(visitReference, new int?(dayOfBirth));
+            return _visitService.AuthenticateVisit(visitReference, dayOfBirth);
         }
 
         public Visit UpdateVisit(Visit visit)
