@@ -290,7 +290,7 @@ namespace Spitfire.Mvc.Website.Controllers
                 cookie.Values["VisitDate"] = visit.VisitDate.ToString();
                 cookie.Values["LastVisit"] = DateTime.Now.ToString();
                 cookie.HttpOnly = false;
-                cookie.Expires = visit.VisitDate.AddDays(int.Parse(ConfigurationManager.AppSettings["CookieExpires"].ToString()));
+                cookie.Expires = visit.VisitDate.AddDays(int.Parse(ConfigurationManager.AppSettings["CookieExpires"]));
                 cookie.Domain = ConfigurationManager.AppSettings["Domain"];
 
                 ClearCookie();

@@ -36,7 +36,7 @@ namespace Spitfire.Mvc.Website.Controllers
                 return RedirectToAction("Index", "AdditionalQuestions");
             }
 
-            return RedirectToAction("Index", "Home");;
+            return RedirectToAction("Index", "Home");
         }
 
         public ActionResult Edit(int id)
