@@ -220,7 +220,7 @@ namespace Spitfire.Configuration
         /// Gets whether the kiosk should impersonate.
         /// </summary>
         [ConfigurationProperty(_impersonateKioskName, DefaultValue = false)]
-        public bool ImperonateKiosk
+        public bool ImpersonateKiosk
         {
             get
             {

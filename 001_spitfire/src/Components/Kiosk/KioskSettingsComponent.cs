@@ -18,7 +18,7 @@ namespace Spitfire.Components.Kiosk
             var kioskConfiguration = configuration.GetSection<KioskConfigurationSection>("spitfire/kioskConfiguration", true);
             this._kioskSettings = new KioskSettings()
             {
-                ImpersonateKiosk = kioskConfiguration.ImperonateKiosk,
+                ImpersonateKiosk = kioskConfiguration.ImpersonateKiosk,
                 TimeframeAfterAppointment = kioskConfiguration.TimeframeAfterAppointment,
                 TimeframeBeforeAppointment = kioskConfiguration.TimeframeBeforeAppointment,
                 ImpersonateArea = kioskConfiguration.ImpersonateArea,

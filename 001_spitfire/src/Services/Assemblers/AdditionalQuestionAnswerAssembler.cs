@@ -18,12 +18,12 @@ namespace Spitfire.Services.Assemblers
 			}
 
 			var answerResourceKey = row["ResourceKey"].ToString();
-			var answerResouceValue = ComponentLocator.Get<ILocalizationComponent>().Get().GetString(answerResourceKey);
+			var answerResourceValue = ComponentLocator.Get<ILocalizationComponent>().Get().GetString(answerResourceKey);
 
 			return new AdditionalQuestionAnswer()
 			{
 				AnswerResourceKey = answerResourceKey,
-				AnswerResourceValue = answerResouceValue,
+				AnswerResourceValue = answerResourceValue,
 				AnswerForcesSendToReception = DataGuard.GetSafeValue<bool>(row["GoToReceptionAnswer"], false),
 				Key = index.ToString(),
 				QuestionId = row["QuestionId"].ToString(),

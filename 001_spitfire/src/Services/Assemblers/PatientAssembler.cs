@@ -10,48 +10,48 @@ namespace Spitfire.Services.Assemblers
 	{
 		public static IEnumerable<Patient> GetPatientsFromDataTable(DataTable results)
 		{
-			foreach(DataRow patientDatRow in results.Rows)
+			foreach(DataRow patientDataRow in results.Rows)
 			{
-				yield return GetPatientFromDataRow(patientDatRow);
+				yield return GetPatientFromDataRow(patientDataRow);
 			}
 		}
 
-		private static Patient GetPatientFromDataRow(DataRow patientDatRow)
+		private static Patient GetPatientFromDataRow(DataRow patientDataRow)
 		{
 			return new Patient
 			{
-				PatientId = int.Parse(patientDatRow["PatientId"].ToString()),
-				DOBString = Trim(patientDatRow["dob"].GetSafeString()),
-				Firstname = Trim(patientDatRow["fname1"].GetSafeString()),
-				Firstname2 = Trim(patientDatRow["fname2"].GetSafeString()),
-				GPName = Trim(patientDatRow["GPName"].GetSafeString()),
-				FullGPCode = Trim(patientDatRow["FullGPCode"].GetSafeString()),
-				Gender = Trim(patientDatRow["sex"].GetSafeString()),
-				Mobile = Trim(patientDatRow["mobile"].GetSafeString()),
-				NatPracCode = Trim(patientDatRow["NatPracCode"].GetSafeString()),
-				Postcode = Trim(patientDatRow["pcode"].GetSafeString()),
-				Surname = Trim(patientDatRow["sname"].GetSafeString()),
-				Telephone = Trim(patientDatRow["telephone"].GetSafeString()),
-				Title = Trim(patientDatRow["title"].GetSafeString()),
-				Address1 = patientDatRow["Address1"].GetSafeString(),
-				Address2 = patientDatRow["Address2"].GetSafeString(),
-				Address3 = patientDatRow["Address3"].GetSafeString(),
-				Disability = Trim(patientDatRow["Disability"].GetSafeString()),
-				NextOfKinName = Trim(patientDatRow["NextKinName"].GetSafeString()),
-				NextOfKinRelationship = Trim(patientDatRow["NextKinRelationship"].GetSafeString()),
-				NextOfKinAddress1 = Trim(patientDatRow["NextKinAddress1"].GetSafeString()),
-				NextOfKinAddress2 = Trim(patientDatRow["NextKinAddress2"].GetSafeString()),
-				NextOfKinAddress3 = Trim(patientDatRow["NextKinAddress3"].GetSafeString()),
-				PracticeName = Trim(patientDatRow["PracticeName"].GetSafeString()),
-				PracticeAddressLine1 = Trim(patientDatRow["PracticeAddressLine1"].GetSafeString()),
-				PracticeAddressLine2 = Trim(patientDatRow["PracticeAddressLine2"].GetSafeString()),
-				PracticeAddressLine3 = Trim(patientDatRow["PracticeAddressLine3"].GetSafeString()),
-				PracticeAddressLine4 = Trim(patientDatRow["PracticeAddressLine4"].GetSafeString()),
-				PracticePostcode = Trim(patientDatRow["PracticePostcode"].GetSafeString()),
-				HighVis = DataGuard.GetSafeValue<bool>(patientDatRow["VisuallyImpaired"], false),
-				EmailAddress1 = Trim(patientDatRow["EmailAddress1"].GetSafeString()),
-				ContactViaEmail = DataGuard.GetSafeValue<bool>(patientDatRow["ContactViaEmail"], false),
-				ContactViaSms = DataGuard.GetSafeValue<bool>(patientDatRow["ContactViaSms"], false)
+				PatientId = int.Parse(patientDataRow["PatientId"].ToString()),
+				DOBString = Trim(patientDataRow["dob"].GetSafeString()),
+				Firstname = Trim(patientDataRow["fname1"].GetSafeString()),
+				Firstname2 = Trim(patientDataRow["fname2"].GetSafeString()),
+				GPName = Trim(patientDataRow["GPName"].GetSafeString()),
+				FullGPCode = Trim(patientDataRow["FullGPCode"].GetSafeString()),
+				Gender = Trim(patientDataRow["sex"].GetSafeString()),
+				Mobile = Trim(patientDataRow["mobile"].GetSafeString()),
+				NatPracCode = Trim(patientDataRow["NatPracCode"].GetSafeString()),
+				Postcode = Trim(patientDataRow["pcode"].GetSafeString()),
+				Surname = Trim(patientDataRow["sname"].GetSafeString()),
+				Telephone = Trim(patientDataRow["telephone"].GetSafeString()),
+				Title = Trim(patientDataRow["title"].GetSafeString()),
+				Address1 = patientDataRow["Address1"].GetSafeString(),
+				Address2 = patientDataRow["Address2"].GetSafeString(),
+				Address3 = patientDataRow["Address3"].GetSafeString(),
+				Disability = Trim(patientDataRow["Disability"].GetSafeString()),
+				NextOfKinName = Trim(patientDataRow["NextKinName"].GetSafeString()),
+				NextOfKinRelationship = Trim(patientDataRow["NextKinRelationship"].GetSafeString()),
+				NextOfKinAddress1 = Trim(patientDataRow["NextKinAddress1"].GetSafeString()),
+				NextOfKinAddress2 = Trim(patientDataRow["NextKinAddress2"].GetSafeString()),
+				NextOfKinAddress3 = Trim(patientDataRow["NextKinAddress3"].GetSafeString()),
+				PracticeName = Trim(patientDataRow["PracticeName"].GetSafeString()),
+				PracticeAddressLine1 = Trim(patientDataRow["PracticeAddressLine1"].GetSafeString()),
+				PracticeAddressLine2 = Trim(patientDataRow["PracticeAddressLine2"].GetSafeString()),
+				PracticeAddressLine3 = Trim(patientDataRow["PracticeAddressLine3"].GetSafeString()),
+				PracticeAddressLine4 = Trim(patientDataRow["PracticeAddressLine4"].GetSafeString()),
+				PracticePostcode = Trim(patientDataRow["PracticePostcode"].GetSafeString()),
+				HighVis = DataGuard.GetSafeValue<bool>(patientDataRow["VisuallyImpaired"], false),
+				EmailAddress1 = Trim(patientDataRow["EmailAddress1"].GetSafeString()),
+				ContactViaEmail = DataGuard.GetSafeValue<bool>(patientDataRow["ContactViaEmail"], false),
+				ContactViaSms = DataGuard.GetSafeValue<bool>(patientDataRow["ContactViaSms"], false)
 			};
 		}
 

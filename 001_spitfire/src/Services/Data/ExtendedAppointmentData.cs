@@ -37,7 +37,7 @@ namespace Spitfire.Services.Data
         private string _religionDesc;
         private string _civilStateDesc;
         private Guid? _visuallyImpairedUpdatedBy;
-        private string _isVulnerableupdatedBy;
+        private string _isVulnerableUpdatedBy;
         private string _nextKinForename1;
         private string _nextKinForename2;
         private string _nextKinSurname;
@@ -226,8 +226,8 @@ namespace Spitfire.Services.Data
         }
         public string IsVulnerableUpdatedBy
         {
-            get { return _isVulnerableupdatedBy; }
-            set { _isVulnerableupdatedBy = value; }
+            get { return _isVulnerableUpdatedBy; }
+            set { _isVulnerableUpdatedBy = value; }
         }
         public string NextKinForename1
         {

@@ -122,13 +122,13 @@ namespace Spitfire.Services.Implementations
             return GetPatient(patientId, null);
         }
 
-        private Patient GetPatient(int? patientId, string pastPatientId)
+        private Patient GetPatient(int? patientId, string pasPatientId)
         {
             var manager = new SqlManager();
             var procedure = manager.GetProcedure("anywhere_Patient_SelectCommand");
 
             procedure["@PatientId"] = patientId;
-            procedure["@PasPatientId"] = pastPatientId;
+            procedure["@PasPatientId"] = pasPatientId;
 
             var results = procedure.ExecuteTable();
 

@@ -22,11 +22,11 @@ namespace Spitfire.Services.Implementations
             }
         }
 
-        protected void AddDetailMessage(bool error, string message, params object[] formatParamters)
+        protected void AddDetailMessage(bool error, string message, params object[] formatParameters)
         {
-            if (formatParamters != null)
+            if (formatParameters != null)
             {
-                message = string.Format(message, formatParamters);
+                message = string.Format(message, formatParameters);
             }
 
             StatusDetailMessages.Add(new ResourcesAdminMessage()
@@ -41,11 +41,11 @@ namespace Spitfire.Services.Implementations
             AddDetailMessage(e, "An exception has occured");
         }
 
-        protected void AddDetailMessage(Exception e, string message, params object[] formatParamters)
+        protected void AddDetailMessage(Exception e, string message, params object[] formatParameters)
         {
-            if (formatParamters != null)
+            if (formatParameters != null)
             {
-                message = string.Format(message, formatParamters);
+                message = string.Format(message, formatParameters);
             }
 
             var val = new ResourcesAdminMessage()
