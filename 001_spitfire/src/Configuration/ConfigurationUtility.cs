@@ -7,9 +7,9 @@ namespace Spitfire.Configuration
     {
         public static Type GetProviderType(string configElement)
         {
-            var configurationType = (ProviderSection)ConfigurationManager.GetSection(configElement);
-            var type = configurationType.Type;
-            var providerType = Type.GetType(type);
+            var providerSection = (ProviderSection)ConfigurationManager.GetSection(configElement);
+            var typeName = providerSection.Type;
+            var providerType = Type.GetType(typeName);
             return providerType;
         }
     }

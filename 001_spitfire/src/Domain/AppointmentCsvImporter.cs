@@ -43,7 +43,7 @@ namespace Spitfire.Domain
                 }
                 else
                 {
-                    logWriter.WriteEntry(string.Format("File not found in {0}", settings.SourcePath.ToString()));
+                    logWriter.WriteEntry(string.Format("File not found in {0}", settings.SourcePath));
                 }
             }
         }
@@ -76,10 +76,10 @@ namespace Spitfire.Domain
                                         logWriter.WriteError(string.Format("Skipped line {0}, no ID field: Please correct this line if appropriate, and create a new CSV containing the fixed appointment.", lineNumber));
                                     }
                                 }
-                                catch (Exception ex2)
+                                catch (Exception lineException)
                                 {
                                     logWriter.WriteError(string.Format("Error in processing line {0}", lineNumber));
-                                    logWriter.WriteError(string.Format("Error message: {0}", ex2.Message));
+                                    logWriter.WriteError(string.Format("Error message: {0}", lineException.Message));
                                 }
                                 lineNumber++;
                             }

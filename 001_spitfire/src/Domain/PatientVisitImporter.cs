@@ -53,11 +53,11 @@ namespace Spitfire.Domain
                 }
 
                 //  get the visits the patient has received so far
-                var createNewVisitForPatient = _visitService.GetPatientVisits(patientData.PatientId);
+                var patientVisits = _visitService.GetPatientVisits(patientData.PatientId);
 
                 //  if there are no visits for this patient then we know we will be
                 //  creating a new visit     
-                if (createNewVisitForPatient.Count() == 0)
+                if (patientVisits.Count() == 0)
                 {
                     //  then create their visit for today and assign the current appointment to it
                     _visitService.CreateNewVisit(patientData.PatientId, extendedAppointmentDataItem.AppointmentDateTime.Date, extendedAppointmentDataItem.BpoutpatId);
@@ -65,13 +65,13 @@ namespace Spitfire.Domain
                 else
                 {
                     //  otherwise lets find the visit with the appointment we are currently processing
-                    var visitWithTheTodaysAppointment = createNewVisitForPatient.Where(v => v.Appointments != null && v.Appointments.Where(va => va.AppointmentID == extendedAppointmentDataItem.AppointmentId).Count() > 0).FirstOrDefault();
+                    var visitWithTheTodaysAppointment = patientVisits.Where(v => v.Appointments != null && v.Appointments.Where(va => va.AppointmentID == extendedAppointmentDataItem.AppointmentId).Count() > 0).FirstOrDefault();
 
                     //  if null, we compare against whether a visit exists for the same date as
                     //  the appointment datetime                
                     if (visitWithTheTodaysAppointment == null)
                     {
-                        var visitWithTheTodaysDate = createNewVisitForPatient.Where(v => v.VisitDate == extendedAppointmentDataItem.AppointmentDateTime.Date).FirstOrDefault();
+                        var visitWithTheTodaysDate = patientVisits.Where(v => v.VisitDate == extendedAppointmentDataItem.AppointmentDateTime.Date).FirstOrDefault();
 
                         //  if there is a visit with the same date, assign the appointment to it
                         if (visitWithTheTodaysDate != null)
@@ -89,7 +89,7 @@ namespace Spitfire.Domain
                         //  if a visit was found update its date if visit date is different from appointment date
                         if (visitWithTheTodaysAppointment.VisitDate != extendedAppointmentDataItem.AppointmentDateTime.Date)
                         {
-                            var visitWithTheTodaysDate = createNewVisitForPatient.Where(v => v.VisitDate == extendedAppointmentDataItem.AppointmentDateTime.Date).FirstOrDefault();
+                            var visitWithTheTodaysDate = patientVisits.Where(v => v.VisitDate == extendedAppointmentDataItem.AppointmentDateTime.Date).FirstOrDefault();
 
                             if (visitWithTheTodaysDate != null)
                             {

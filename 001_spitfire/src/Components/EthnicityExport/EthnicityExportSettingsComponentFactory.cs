@@ -23,11 +23,11 @@ namespace Spitfire.Components.EthnicityExport
 
 	public class EthnicityExportSettingsComponent : IEthnicityExportSettingsComponent, IComponentConfigurationConsumer
 	{
-		private EthnicityExportSettings _appointmentSettings;
+		private EthnicityExportSettings _ethnicitySettings;
 
 		public EthnicityExportSettings Get()
 		{
-			return _appointmentSettings;
+			return _ethnicitySettings;
 		}
 
 		public void SetConfiguration(IComponentConfiguration configuration)
@@ -36,7 +36,7 @@ namespace Spitfire.Components.EthnicityExport
 				configuration.GetSection<Configuration.EthnicityExporter.EthnicityExporterSection>(
 					"spitfire/ethnicityExport", true);
 
-			_appointmentSettings = new EthnicityExportSettings
+			_ethnicitySettings = new EthnicityExportSettings
 			{
 				DestinationPath = section.DestinationFolder,
 				FileNameFormat = section.FileNameFormat,

@@ -59,9 +59,9 @@ namespace Spitfire.Domain.Mappings
 
         public string GetDisplayRepresentation<T>(T internalValue)
         {
-            ILocalizationComponent _localizer = ComponentLocator.Get<ILocalizationComponent>();
+            ILocalizationComponent localizer = ComponentLocator.Get<ILocalizationComponent>();
             string key = GetResourceKey<T>(internalValue);
-            return string.IsNullOrEmpty(key) ? string.Empty : _localizer.Get().GetString(key);
+            return string.IsNullOrEmpty(key) ? string.Empty : localizer.Get().GetString(key);
         }
 
         #endregion

@@ -13,14 +13,14 @@ namespace Spitfire.Domain.Mappings
         public T GetInternalRepresentation<T>(T externalRepresentation)
         {
             var title = externalRepresentation as string;
-            var importKey = _mappingService.GetTitleValue(title);
+            var titleValue = _mappingService.GetTitleValue(title);
 
-            if (string.IsNullOrEmpty(importKey))
+            if (string.IsNullOrEmpty(titleValue))
             {
-                importKey = _mappingService.GetDefaultTitleValue();
+                titleValue = _mappingService.GetDefaultTitleValue();
             }
 
-                return (T)(object)importKey;
+                return (T)(object)titleValue;
         }
 
         public T GetExternalRepresentation<T>(T internalRepresentation)

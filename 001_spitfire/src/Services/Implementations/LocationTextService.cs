@@ -198,18 +198,18 @@ namespace Spitfire.Services.Implementations
             };
         }
 
-        private string ExtractValue(IEnumerable<DataRow> rows, string p)
+        private string ExtractValue(IEnumerable<DataRow> rows, string columnName)
         {
             DataRow r = rows.First();
             if (r != null)
             {
-                if (r[p] == DBNull.Value)
+                if (r[columnName] == DBNull.Value)
                 {
                     return null;
                 }
                 else
                 {
-                    return r[p].ToString();
+                    return r[columnName].ToString();
                 }
             }
 
