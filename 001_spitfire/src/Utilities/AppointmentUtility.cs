@@ -20,8 +20,8 @@ namespace Spitfire.Utilities
 
             var timeFromNow = DateTime.Now.Subtract(dateTime);
 
-            var kioskSettings = (KioskSettings)ComponentLocator.Get<IStorage>().Get<KioskSettings>();
-            var currentKiosk = (CurrentKiosk)ComponentLocator.Get<IStorage>().Get<CurrentKiosk>();
+            var kioskSettings = ComponentLocator.Get<IStorage>().Get<KioskSettings>();
+            var currentKiosk = ComponentLocator.Get<IStorage>().Get<CurrentKiosk>();
 
             var timeBeforeAppt = GetCheckinTimeBefore(kioskSettings.TimeframeBeforeAppointment, userData, currentKiosk.HasArea ? currentKiosk.Area : string.Empty) * -1;
             var timeAfterAppt = GetCheckinTimeAfter(kioskSettings.TimeframeAfterAppointment, userData, currentKiosk.HasArea ? currentKiosk.Area : string.Empty);
@@ -36,8 +36,8 @@ namespace Spitfire.Utilities
 
         private static double GetCheckinTimeBefore(int timeFrame, UserData userdata, string areaCode)
         {
-            var appointmentService = ComponentLocator.Get<IServiceLocator>().Get<IClinicLocationService>();
-            var clinic = appointmentService.GetClinic(userdata.Clinic, areaCode, userdata.AppDateTime);
+            var clinicLocationService = ComponentLocator.Get<IServiceLocator>().Get<IClinicLocationService>();
+            var clinic = clinicLocationService.GetClinic(userdata.Clinic, areaCode, userdata.AppDateTime);
 
             if (clinic.MinutesBeforeAppointmentTime.HasValue)
             {
@@ -49,8 +49,8 @@ namespace Spitfire.Utilities
 
         private static double GetCheckinTimeAfter(int timeFrame, UserData userdata, string areaCode)
         {
-            var appointmentService = ComponentLocator.Get<IServiceLocator>().Get<IClinicLocationService>();
-            var clinic = appointmentService.GetClinic(userdata.Clinic, areaCode, userdata.AppDateTime);
+            var clinicLocationService = ComponentLocator.Get<IServiceLocator>().Get<IClinicLocationService>();
+            var clinic = clinicLocationService.GetClinic(userdata.Clinic, areaCode, userdata.AppDateTime);
 
             if (clinic.MinutesAfterAppointmentTime.HasValue)
             {

@@ -22,14 +22,14 @@ namespace Spitfire.Utilities
 
         public static void SetPolish()
         {
-            CheckinContext.Current.CountryId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Poland.CountryID"], 1);
-            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Poland.Polish.LanguageID"], 1);
+            CheckinContext.Current.CountryId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Poland.CountryID"], 1);
+            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Poland.Polish.LanguageID"], 1);
         }
 
         public static Boolean IsPolish()
         {
-            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Poland.CountryID"], 99) &&
-                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Poland.Polish.LanguageID"], 99);
+            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Poland.CountryID"], 99) &&
+                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Poland.Polish.LanguageID"], 99);
         }
 
         
@@ -41,14 +41,14 @@ namespace Spitfire.Utilities
 
         public static void SetChinese()
         {
-            CheckinContext.Current.CountryId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["China.CountryID"], 1);
-            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["China.Chinese.LanguageID"], 1);
+            CheckinContext.Current.CountryId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["China.CountryID"], 1);
+            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["China.Chinese.LanguageID"], 1);
         }
 
         public static Boolean IsChinese()
         {
-            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["China.CountryID"], 99) &&
-                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["China.Chinese.LanguageID"], 99);
+            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["China.CountryID"], 99) &&
+                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["China.Chinese.LanguageID"], 99);
         }
 
 
@@ -59,14 +59,14 @@ namespace Spitfire.Utilities
 
         public static void SetSomalian()
         {
-            CheckinContext.Current.CountryId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Somali.CountryID"], 1);
-            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Somali.Somalian.LanguageID"], 1);
+            CheckinContext.Current.CountryId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Somali.CountryID"], 1);
+            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Somali.Somalian.LanguageID"], 1);
         }
 
         public static Boolean IsSomalian()
         {
-            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Somali.CountryID"], 99) &&
-                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Somali.Somalian.LanguageID"], 99);
+            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Somali.CountryID"], 99) &&
+                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Somali.Somalian.LanguageID"], 99);
         }
 
 
@@ -80,14 +80,14 @@ namespace Spitfire.Utilities
         //
         public static void SetKurdish()
         {
-            CheckinContext.Current.CountryId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Iran.CountryID"], 1);
-            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Iran.Kurd.LanguageID"], 1);
+            CheckinContext.Current.CountryId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Iran.CountryID"], 1);
+            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Iran.Kurd.LanguageID"], 1);
         }
 
         public static Boolean IsKurdish()
         {
-            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Iran.CountryID"], 99) &&
-                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Iran.Kurd.LanguageID"], 99);
+            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Iran.CountryID"], 99) &&
+                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Iran.Kurd.LanguageID"], 99);
         }
 
 
@@ -96,14 +96,14 @@ namespace Spitfire.Utilities
         //
         public static void SetFarsi()
         {
-            CheckinContext.Current.CountryId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Iran.CountryID"], 1);
-            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Iran.Farsi.LanguageID"], 1);
+            CheckinContext.Current.CountryId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Iran.CountryID"], 1);
+            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Iran.Farsi.LanguageID"], 1);
         }
 
         public static Boolean IsFarsi()
         {
-            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Iran.CountryID"], 99) &&
-                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Iran.Farsi.LanguageID"], 99);
+            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Iran.CountryID"], 99) &&
+                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Iran.Farsi.LanguageID"], 99);
         }
 
 
@@ -116,14 +116,14 @@ namespace Spitfire.Utilities
         //
         public static void SetUrdu()
         {
-            CheckinContext.Current.CountryId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Pakistan.CountryID"], 1);
-            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Pakistan.Urdu.LanguageID"], 1);
+            CheckinContext.Current.CountryId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Pakistan.CountryID"], 1);
+            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Pakistan.Urdu.LanguageID"], 1);
         }
 
         public static Boolean IsUrdu()
         {
-            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Pakistan.CountryID"], 99) &&
-                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Pakistan.Urdu.LanguageID"], 99);
+            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Pakistan.CountryID"], 99) &&
+                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Pakistan.Urdu.LanguageID"], 99);
         }
 
         //
@@ -131,14 +131,14 @@ namespace Spitfire.Utilities
         //
         public static void SetPunjabi()
         {
-            CheckinContext.Current.CountryId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Pakistan.CountryID"], 1);
-            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Pakistan.Punjabi.LanguageID"], 1);
+            CheckinContext.Current.CountryId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Pakistan.CountryID"], 1);
+            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Pakistan.Punjabi.LanguageID"], 1);
         }
 
         public static Boolean IsPunjabi()
         {
-            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Pakistan.CountryID"], 99) &&
-                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["Pakistan.Punjabi.LanguageID"], 99);
+            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Pakistan.CountryID"], 99) &&
+                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["Pakistan.Punjabi.LanguageID"], 99);
         }
 
 
@@ -151,14 +151,14 @@ namespace Spitfire.Utilities
         //
         public static void SetGujarati()
         {
-            CheckinContext.Current.CountryId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["India.CountryID"], 1);
-            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["India.Gujarati.LanguageID"], 1);
+            CheckinContext.Current.CountryId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["India.CountryID"], 1);
+            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["India.Gujarati.LanguageID"], 1);
         }
 
         public static Boolean IsGujarati()
         {
-            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["India.CountryID"], 99) &&
-                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["India.Gujarati.LanguageID"], 99);
+            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["India.CountryID"], 99) &&
+                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["India.Gujarati.LanguageID"], 99);
         }
 
         //
@@ -166,14 +166,14 @@ namespace Spitfire.Utilities
         //
         public static void SetBangali()
         {
-            CheckinContext.Current.CountryId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["India.CountryID"], 1);
-            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["India.Bangali.LanguageID"], 1);
+            CheckinContext.Current.CountryId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["India.CountryID"], 1);
+            CheckinContext.Current.LanguageId = DataGuard.GetSafeValue(ConfigurationManager.AppSettings["India.Bangali.LanguageID"], 1);
         }
 
         public static Boolean IsBangali()
         {
-            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["India.CountryID"], 99) &&
-                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue((Object)ConfigurationManager.AppSettings["India.Bangali.LanguageID"], 99);
+            return CheckinContext.Current.CountryId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["India.CountryID"], 99) &&
+                CheckinContext.Current.LanguageId == DataGuard.GetSafeValue(ConfigurationManager.AppSettings["India.Bangali.LanguageID"], 99);
         }
     }
 }

@@ -34,7 +34,7 @@ namespace Spitfire.Domain.Mappings
         public T GetInternalRepresentation<T>(T externalRepresentation)
         {
             // If the external representation (the key) appears in the table, then return this; otherwise use the default value.
-            string relationshipName = (object)externalRepresentation as string;
+            string relationshipName = externalRepresentation as string;
             string result = _mappingService.GetRelationshipValue(relationshipName);
 
             if (string.IsNullOrEmpty(result))
@@ -59,7 +59,7 @@ namespace Spitfire.Domain.Mappings
         /// </returns>
         public T GetExternalRepresentation<T>(T internalRepresentation)
         {
-            string internalValue = (object)internalRepresentation as string;
+            string internalValue = internalRepresentation as string;
             string result = _mappingService.GetRelationshipImportKey(internalValue);
 
             return (T)(object)result;
