@@ -2,7 +2,7 @@ using System.Data;
 
 using Spitfire.Services.Data;
 
-using ClarityToDomain = TrueClarity.Data.Common.DataGuard;
+using TrueClarity.Data.Common;
 
 namespace Spitfire.Services.Assemblers
 {
@@ -12,9 +12,9 @@ namespace Spitfire.Services.Assemblers
         {
             EthnicityUpdateData data = new EthnicityUpdateData
             {
-                PatientId = ClarityToDomain.GetSafeValue<string>(row["PatientId"], "Empty ID"),
-                PatientName = ClarityToDomain.GetSafeValue<string>(row["PatientName"], "Empty Name"),
-                Ethnicity = ClarityToDomain.GetSafeValue<string>(row["Ethnicity"], "Empty Ethnicity")
+                PatientId = DataGuard.GetSafeValue<string>(row["PatientId"], "Empty ID"),
+                PatientName = DataGuard.GetSafeValue<string>(row["PatientName"], "Empty Name"),
+                Ethnicity = DataGuard.GetSafeValue<string>(row["Ethnicity"], "Empty Ethnicity")
             };
 
             return data;
