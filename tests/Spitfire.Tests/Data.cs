@@ -27,6 +27,12 @@ namespace Spitfire.Tests
             }
         }
 
+        /// <summary>So many minutes from now, and still today (the kiosk finds today's appointments): ahead in the morning, gone by in the afternoon.</summary>
+        public static DateTime Today(int minutes)
+        {
+            return DateTime.Now.AddMinutes(DateTime.Now.Hour < 12 ? minutes : -minutes);
+        }
+
         /// <summary>An appointment of a new patient due in ten minutes at CLINIC1, soon out of the visit import's window (which takes the first 50); returns the PAS id.</summary>
         public static string AddDueAppointment(string dob = "19800315", string sex = "F", string postcode = "BS1 4DJ")
         {

@@ -27,12 +27,6 @@ namespace Spitfire.Tests
             return ComponentLocator.Get<IServiceLocator>().Get<T>();
         }
 
-        /// <summary>So many minutes from now, and still today (the kiosk finds today's appointments): ahead in the morning, gone by in the afternoon.</summary>
-        private static DateTime Today(int minutes)
-        {
-            return DateTime.Now.AddMinutes(DateTime.Now.Hour < 12 ? minutes : -minutes);
-        }
-
         /// <summary>A new patient born on 12 July 1965 with an appointment at CLINIC1 due at the given time, and the kiosk's way of finding it.</summary>
         private static CheckinUser Patient(DateTime due)
         {
@@ -47,7 +41,7 @@ namespace Spitfire.Tests
         public void PatientIsFoundByBirthDateGenderAndPostcodeOrByLetterBarcodeOrHospitalNumber()
         {
             WebRequest.Begin(KioskBrowser);
-            var patient = Patient(Today(20));
+            var patient = Patient(Data.Today(20));
             var users = Service<IUserService>();
 
             var found = users.GetUserWithAppointment(patient);
@@ -66,8 +60,8 @@ namespace Spitfire.Tests
             WebRequest.Begin(KioskBrowser);
             var users = Service<IUserService>();
             // Out of the window (60 minutes before, 30 after).
-            var early = users.GetUserWithAppointment(Patient(Today(90)));
-            var due = users.GetUserWithAppointment(Patient(Today(20)));
+            var early = users.GetUserWithAppointment(Patient(Data.Today(90)));
+            var due = users.GetUserWithAppointment(Patient(Data.Today(20)));
 
             Assert.False(AppointmentUtility.IsTimeValid(early));
             Assert.True(AppointmentUtility.IsTimeValid(due));
@@ -91,7 +85,7 @@ namespace Spitfire.Tests
         {
             WebRequest.Begin(KioskBrowser);
             var users = Service<IUserService>();
-            var user = users.GetUserWithAppointment(Patient(Today(20)));
+            var user = users.GetUserWithAppointment(Patient(Data.Today(20)));
             var from = Convert.ToInt32(Data.Scalar("INSERT INTO activity.AppointmentEvent (Appointment_ID, Event_ID) VALUES (@p0, 1); SELECT LAST_INSERT_ID()", user.ID));
             var to = Convert.ToInt32(Data.Scalar("INSERT INTO activity.AppointmentEvent (Appointment_ID, Event_ID) VALUES (@p0, 2); SELECT LAST_INSERT_ID()", user.ID));
             Data.Scalar("INSERT INTO AppointmentDestination (AppointmentPK, KioskUser, SentToId, SentToEventId, SentFromId, SendFromEventId, SentToCheckinId) " +
@@ -106,7 +100,7 @@ namespace Spitfire.Tests
         public void KioskQuestionsAreSavedForTheMatchedPatientAndAForcingAnswerSendsToReception()
         {
             WebRequest.Begin(KioskBrowser);
-            var user = Service<IUserService>().GetUserWithAppointment(Patient(Today(20)));
+            var user = Service<IUserService>().GetUserWithAppointment(Patient(Data.Today(20)));
             HttpContext.Current.Session["MatchingUser"] = user;
             var demographics = Service<IDemographicService>();
             var custom = Service<ICustomQuestionsService>();
@@ -131,7 +125,7 @@ namespace Spitfire.Tests
         public void NextOfKinAddressAnsweredFirstLeavesTheLaterStepsToDo()
         {
             WebRequest.Begin(KioskBrowser);
-            var user = Service<IUserService>().GetUserWithAppointment(Patient(Today(20)));
+            var user = Service<IUserService>().GetUserWithAppointment(Patient(Data.Today(20)));
             HttpContext.Current.Session["MatchingUser"] = user;
             var demographics = Service<IDemographicService>();
             // A kiosk that asks for the next of kin's address before the patient's own.
@@ -148,7 +142,7 @@ namespace Spitfire.Tests
         public void ChangedKioskAnswerIsTheOneSaved()
         {
             WebRequest.Begin(KioskBrowser);
-            var user = Service<IUserService>().GetUserWithAppointment(Patient(Today(20)));
+            var user = Service<IUserService>().GetUserWithAppointment(Patient(Data.Today(20)));
             HttpContext.Current.Session["MatchingUser"] = user;
             var custom = Service<ICustomQuestionsService>();
             var interpreter = Array.FindIndex(custom.GetAdditionalQuestions(user.ID), q => q.QuestionId == "1");
@@ -164,7 +158,7 @@ namespace Spitfire.Tests
         public void ScreenTextsAreThoseOfTheKioskAreaAndThePatientsClinic()
         {
             WebRequest.Begin(KioskBrowser);
-            var user = Service<IUserService>().GetUserWithAppointment(Patient(Today(20)));
+            var user = Service<IUserService>().GetUserWithAppointment(Patient(Data.Today(20)));
             var kiosk = ComponentLocator.Get<IStorage>().Get<CurrentKiosk>();
             var texts = Service<ILocationBasedTextService>();
 
@@ -195,7 +189,7 @@ namespace Spitfire.Tests
         public void StateChangeIsLoggedWithTheKioskAndArea()
         {
             WebRequest.Begin(KioskBrowser);
-            CheckinController.CurrentUser = Patient(Today(20));
+            CheckinController.CurrentUser = Patient(Data.Today(20));
             var logging = new LoggingManager();
             typeof(Control).GetMethod("OnInit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(logging, new object[] { EventArgs.Empty });
             HttpContext.Current.RewritePath("~/Gender.aspx");

@@ -67,8 +67,7 @@ namespace Spitfire.Tests
         {
             var patientId = Data.AddDueAppointment();
             var barcode = "L" + patientId;
-            // Still today (the barcode finds today's appointments): ahead in the morning, gone by in the afternoon.
-            var due = DateTime.Now.AddMinutes(DateTime.Now.Hour < 12 ? 10 : -10);
+            var due = Data.Today(10);
             Data.Scalar("UPDATE BpOutPat SET Barcode = @p0, AppDate = @p2, AppDateTime = @p3, Apptime = @p4 WHERE PatientID = @p1",
                 barcode, patientId, due.Date, due, due.ToString("HH:mm"));
 
